@@ -1,0 +1,376 @@
+namespace Digitalización
+{
+    using LibreriaCadenaProduccion.Entidades;
+    using Microsoft.VisualBasic;
+    using Microsoft.VisualBasic.CompilerServices;
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Drawing;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Forms;
+
+    [DesignerGenerated]
+    public partial class ctrlIndizacionEpidemiologia : UserControl
+    {
+        private IContainer components;
+        [AccessedThroughProperty("GroupBox1")]
+        private GroupBox _GroupBox1;
+        [AccessedThroughProperty("txtExpediente")]
+        private TextBox _txtExpediente;
+        [AccessedThroughProperty("lblPrisatia")]
+        private Label _lblPrisatia;
+        [AccessedThroughProperty("Label1")]
+        private Label _Label1;
+        [AccessedThroughProperty("pnlCambio")]
+        private Panel _pnlCambio;
+        [AccessedThroughProperty("lblpagina")]
+        private Label _lblpagina;
+        [AccessedThroughProperty("txtTexto")]
+        private TextBox _txtTexto;
+        [AccessedThroughProperty("Label4")]
+        private Label _Label4;
+        [AccessedThroughProperty("ListBox1")]
+        private ListBox _ListBox1;
+        [AccessedThroughProperty("cantExp")]
+        private Label _cantExp;
+        private bool bandera;
+        private string Expediente;
+        private frmIndizacionGeneral _frmIndizacionGeneral;
+        private ListViewItem documento;
+        private ClsIncidencia incidencia;
+        private Dictionary<int, int> dicServicioArea;
+        private ArrayList arrayTipoDoc;
+        public string CalcularEpi;
+
+        public ctrlIndizacionEpidemiologia()
+        {
+            base.Load += new EventHandler(this.ctrlIndizacionAdmon_Load);
+            this.dicServicioArea = new Dictionary<int, int>();
+            this.arrayTipoDoc = new ArrayList();
+            this.InitializeComponent();
+        }
+
+        [DebuggerNonUserCode]
+        protected override void Dispose(bool disposing)
+        {
+            try
+            {
+                if (disposing && (this.components != null))
+                {
+                    this.components.Dispose();
+                }
+            }
+            finally
+            {
+                base.Dispose(disposing);
+            }
+        }
+
+        [DebuggerStepThrough]
+        private void InitializeComponent()
+        {
+            this.GroupBox1 = new GroupBox();
+            this.cantExp = new Label();
+            this.ListBox1 = new ListBox();
+            this.Label4 = new Label();
+            this.txtTexto = new TextBox();
+            this.lblpagina = new Label();
+            this.pnlCambio = new Panel();
+            this.Label1 = new Label();
+            this.txtExpediente = new TextBox();
+            this.lblPrisatia = new Label();
+            this.GroupBox1.SuspendLayout();
+            base.SuspendLayout();
+            this.GroupBox1.Controls.Add(this.cantExp);
+            this.GroupBox1.Controls.Add(this.ListBox1);
+            this.GroupBox1.Controls.Add(this.Label4);
+            this.GroupBox1.Controls.Add(this.txtTexto);
+            this.GroupBox1.Controls.Add(this.lblpagina);
+            this.GroupBox1.Controls.Add(this.pnlCambio);
+            this.GroupBox1.Controls.Add(this.Label1);
+            this.GroupBox1.Controls.Add(this.txtExpediente);
+            this.GroupBox1.Controls.Add(this.lblPrisatia);
+            this.GroupBox1.Dock = DockStyle.Fill;
+            this.GroupBox1.Location = new Point(0, 0);
+            this.GroupBox1.Margin = new Padding(4);
+            this.GroupBox1.Name = "GroupBox1";
+            this.GroupBox1.Padding = new Padding(4);
+            this.GroupBox1.Size = new Size(0x2bb, 0x191);
+            this.GroupBox1.TabIndex = 0x94;
+            this.GroupBox1.TabStop = false;
+            this.GroupBox1.Text = "Indizacion";
+            this.cantExp.AutoSize = true;
+            this.cantExp.Location = new Point(0x1b2, 0x25);
+            this.cantExp.Name = "cantExp";
+            this.cantExp.Size = new Size(0x8a, 0x11);
+            this.cantExp.TabIndex = 0xcc;
+            this.cantExp.Text = "Cant. Expedientes :  ";
+            this.ListBox1.FormattingEnabled = true;
+            this.ListBox1.ItemHeight = 0x10;
+            this.ListBox1.Location = new Point(0x9d, 0x52);
+            this.ListBox1.Name = "ListBox1";
+            this.ListBox1.Size = new Size(0x171, 0x44);
+            this.ListBox1.TabIndex = 0xcb;
+            this.Label4.AutoSize = true;
+            this.Label4.BackColor = Color.Transparent;
+            this.Label4.Cursor = Cursors.Default;
+            this.Label4.ForeColor = SystemColors.ControlText;
+            this.Label4.Location = new Point(0x48, 0x55);
+            this.Label4.Margin = new Padding(4, 0, 4, 0);
+            this.Label4.Name = "Label4";
+            this.Label4.RightToLeft = RightToLeft.No;
+            this.Label4.Size = new Size(0x2f, 0x11);
+            this.Label4.TabIndex = 0xca;
+            this.Label4.Text = "Texto:";
+            this.txtTexto.AcceptsReturn = true;
+            this.txtTexto.BackColor = Color.White;
+            this.txtTexto.Cursor = Cursors.IBeam;
+            this.txtTexto.ForeColor = SystemColors.WindowText;
+            this.txtTexto.Location = new Point(0x9d, 160);
+            this.txtTexto.Margin = new Padding(4);
+            this.txtTexto.MaxLength = 0;
+            this.txtTexto.Multiline = true;
+            this.txtTexto.Name = "txtTexto";
+            this.txtTexto.RightToLeft = RightToLeft.No;
+            this.txtTexto.ScrollBars = ScrollBars.Vertical;
+            this.txtTexto.Size = new Size(0x171, 0x20);
+            this.txtTexto.TabIndex = 3;
+            this.lblpagina.AutoSize = true;
+            this.lblpagina.Location = new Point(0x1bb, 0x13);
+            this.lblpagina.Margin = new Padding(4, 0, 4, 0);
+            this.lblpagina.Name = "lblpagina";
+            this.lblpagina.Size = new Size(0x33, 0x11);
+            this.lblpagina.TabIndex = 0xc7;
+            this.lblpagina.Text = "Label3";
+            this.pnlCambio.BackColor = Color.Lime;
+            this.pnlCambio.Location = new Point(0x13, 0x52);
+            this.pnlCambio.Margin = new Padding(4);
+            this.pnlCambio.Name = "pnlCambio";
+            this.pnlCambio.Size = new Size(0x15, 0x19);
+            this.pnlCambio.TabIndex = 190;
+            this.pnlCambio.Visible = false;
+            this.Label1.AutoSize = true;
+            this.Label1.Location = new Point(620, 0x51);
+            this.Label1.Margin = new Padding(4, 0, 4, 0);
+            this.Label1.Name = "Label1";
+            this.Label1.Size = new Size(12, 0x11);
+            this.Label1.TabIndex = 0xb5;
+            this.Label1.Text = " ";
+            this.txtExpediente.AcceptsReturn = true;
+            this.txtExpediente.BackColor = Color.White;
+            this.txtExpediente.Cursor = Cursors.IBeam;
+            this.txtExpediente.ForeColor = SystemColors.WindowText;
+            this.txtExpediente.Location = new Point(0x9d, 0x20);
+            this.txtExpediente.Margin = new Padding(4);
+            this.txtExpediente.MaxLength = 0;
+            this.txtExpediente.Name = "txtExpediente";
+            this.txtExpediente.RightToLeft = RightToLeft.No;
+            this.txtExpediente.Size = new Size(0xe0, 0x16);
+            this.txtExpediente.TabIndex = 1;
+            this.lblPrisatia.AutoSize = true;
+            this.lblPrisatia.BackColor = Color.Transparent;
+            this.lblPrisatia.Cursor = Cursors.Default;
+            this.lblPrisatia.ForeColor = SystemColors.ControlText;
+            this.lblPrisatia.Location = new Point(0x48, 0x24);
+            this.lblPrisatia.Margin = new Padding(4, 0, 4, 0);
+            this.lblPrisatia.Name = "lblPrisatia";
+            this.lblPrisatia.RightToLeft = RightToLeft.No;
+            this.lblPrisatia.Size = new Size(0x52, 0x11);
+            this.lblPrisatia.TabIndex = 0xa7;
+            this.lblPrisatia.Text = "Expediente:";
+            base.AutoScaleDimensions = new SizeF(8f, 16f);
+            base.AutoScaleMode = AutoScaleMode.Font;
+            base.Controls.Add(this.GroupBox1);
+            base.Margin = new Padding(4);
+            base.Name = "ctrlIndizacionEpidemiologia";
+            base.Size = new Size(0x2bb, 0x191);
+            this.GroupBox1.ResumeLayout(false);
+            this.GroupBox1.PerformLayout();
+            base.ResumeLayout(false);
+        }
+
+        internal virtual GroupBox GroupBox1
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._GroupBox1;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                this._GroupBox1 = value;
+            }
+        }
+
+        public virtual TextBox txtExpediente
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._txtExpediente;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                KeyPressEventHandler handler = new KeyPressEventHandler(this.txtExpediente_KeyPress);
+                EventHandler handler2 = new EventHandler(this.txtExpediente_TextChanged);
+                TextBox textBox = this._txtExpediente;
+                if (textBox != null)
+                {
+                    textBox.KeyPress -= handler;
+                    textBox.TextChanged -= handler2;
+                }
+                this._txtExpediente = value;
+                textBox = this._txtExpediente;
+                if (textBox != null)
+                {
+                    textBox.KeyPress += handler;
+                    textBox.TextChanged += handler2;
+                }
+            }
+        }
+
+        public virtual Label lblPrisatia
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._lblPrisatia;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                this._lblPrisatia = value;
+            }
+        }
+
+        internal virtual Label Label1
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._Label1;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                this._Label1 = value;
+            }
+        }
+
+        internal virtual Panel pnlCambio
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._pnlCambio;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                this._pnlCambio = value;
+            }
+        }
+
+        internal virtual Label lblpagina
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._lblpagina;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                this._lblpagina = value;
+            }
+        }
+
+        public virtual TextBox txtTexto
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._txtTexto;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                KeyPressEventHandler handler = new KeyPressEventHandler(this.txtTexto_KeyPress);
+                TextBox textBox = this._txtTexto;
+                if (textBox != null)
+                {
+                    textBox.KeyPress -= handler;
+                }
+                this._txtTexto = value;
+                textBox = this._txtTexto;
+                if (textBox != null)
+                {
+                    textBox.KeyPress += handler;
+                }
+            }
+        }
+
+        public virtual Label Label4
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._Label4;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                this._Label4 = value;
+            }
+        }
+
+        internal virtual ListBox ListBox1
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._ListBox1;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                this._ListBox1 = value;
+            }
+        }
+
+        internal virtual Label cantExp
+        {
+            [CompilerGenerated]
+            get
+            {
+                return this._cantExp;
+            }
+            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            set
+            {
+                this._cantExp = value;
+            }
+        }
+
+        public ListViewItem GetDocumentoActual
+        {
+            get
+            {
+                return this.documento;
+            }
+        }
+
+        public ListViewItem SetDocumentoActual
+        {
+            set
+            {
+                this.documento = value;
+            }
+        }
+    }
+}
