@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Cifrado;
 using LibreriaCadenaProduccion.Datos.GeneralOracle;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;

@@ -743,8 +743,8 @@ namespace Digitalización
                         withBlock.SubItems.Add(row["tipoDocumento"].ToString()).Name = "tipoDocumento";
                         withBlock.SubItems.Add(row["fechainicio"].ToString()).Name = "fechainicio";
                         withBlock.SubItems.Add(row["fechaTermino"].ToString()).Name = "fechaTermino";
-                        withBlock.SubItems.Add(row["codservicioDRASARIX"].ToString()).Name = "codservicioDRASARIX";
-                        withBlock.SubItems.Add(row["TipoEpisodioDRASARIX"].ToString()).Name = "TipoEpisodioDRASARIX";
+                        withBlock.SubItems.Add(row["codserviciopaed"].ToString()).Name = "codserviciopaed";
+                        withBlock.SubItems.Add(row["tipoepisodiopaed"].ToString()).Name = "tipoepisodiopaed";
                         withBlock.SubItems.Add(row["Numicu"].ToString()).Name = "Numicu";
                         withBlock.SubItems.Add(row["Incidencia"].ToString()).Name = "Incidencia";
                         withBlock.SubItems.Add(row["indizado"].ToString()).Name = "Indizado";
@@ -808,8 +808,8 @@ namespace Digitalización
                         withBlock.SubItems.Add(row["tipoDocumento"].ToString()).Name = "tipoDocumento";
                         withBlock.SubItems.Add(row["fechainicio"].ToString()).Name = "fechainicio";
                         withBlock.SubItems.Add(row["fechaTermino"].ToString()).Name = "fechaTermino";
-                        withBlock.SubItems.Add(row["codservicioDRASARIX"].ToString()).Name = "codservicioDRASARIX";
-                        withBlock.SubItems.Add(row["TipoEpisodioDRASARIX"].ToString()).Name = "TipoEpisodioDRASARIX";
+                        withBlock.SubItems.Add(row["codserviciopaed"].ToString()).Name = "codserviciopaed";
+                        withBlock.SubItems.Add(row["tipoepisodiopaed"].ToString()).Name = "tipoepisodiopaed";
                         withBlock.SubItems.Add(row["Numicu"].ToString()).Name = "Numicu";
                         withBlock.SubItems.Add(row["Incidencia"].ToString()).Name = "Incidencia";
                         withBlock.SubItems.Add(row["indizado"].ToString()).Name = "Indizado";
@@ -941,7 +941,7 @@ namespace Digitalización
                 string SQL;
                 if (ListView1.Items[indice].SubItems["Eliminada"].Text == "True")
                 {
-                    SQL = "UPDATE documentos SET  corregidopaed = 1 where iddocumento='" + ListView1.Items[indice].SubItems[0].Text + "'";
+                    SQL = "UPDATE documentos SET  corregidoDRASARIX = 1 where iddocumento='" + ListView1.Items[indice].SubItems[0].Text + "'";
                     Debug.Print(SQL);
                     if (!LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ejecutaSQLEjecucion(SQL, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, ref filasAfectadas, true))
                     {
@@ -1050,7 +1050,7 @@ namespace Digitalización
                 {
                     MessageBox.Show("Se ha superado en numero máximo de correcciones en el lote, se tienen que revisar todo el lote");
                     // se han detectado demasiados errores en el lote, se revisara de nuevo todo el lote
-                    string SQLresetearProceso = "Update documentos set corregidopaed = null,aleatorio = 1 where idlote = " + frmContenedorMDI.oLote._idlote;
+                    string SQLresetearProceso = "Update documentos set corregidoDRASARIX = null,aleatorio = 1 where idlote = " + frmContenedorMDI.oLote._idlote;
                     int filasReseteo = -1;
                     LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ejecutaSQLEjecucion(SQLresetearProceso, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, ref filasReseteo, true);
                     this.indice = 0;
@@ -1140,7 +1140,7 @@ namespace Digitalización
         {
             try
             {
-                if (Operators.ConditionalCompareObjectGreater(LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ObtenerListadoParaValorParametro("documentos", "count(*)", "((corregidopaed is null or corregidopaed <> 1) and aleatorio=1) and idlote", frmContenedorMDI.oLote._idlote, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, null, null, null).Rows[0][0], 0, false))
+                if (Operators.ConditionalCompareObjectGreater(LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ObtenerListadoParaValorParametro("documentos", "count(*)", "((corregidoDRASARIX is null or corregidoDRASARIX <> 1) and aleatorio=1) and idlote", frmContenedorMDI.oLote._idlote, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, null, null, null).Rows[0][0], 0, false))
                     MessageBox.Show("Para cerrar el lote debe de indizar todos los documentos");
                 else
                 {

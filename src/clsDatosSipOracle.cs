@@ -3,7 +3,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Cifrado;
 using LibreriaCadenaProduccion.Datos.GeneralOracle;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;

@@ -107,7 +107,7 @@ namespace Digitalización
 				// moverRegistro(-1) then syncs the index to the row that is actually selected.
 				if (documentos_incidencia.RowCount() > 0) {
 					documentos_incidencia.indice_situa(0);
-					var r = from grid in grdDocumentos.Rows.Cast<DataGridViewRow>() where !(ObjectType.StrCmp(grid.Cells["ID"].Value.ToString(), documentos_incidencia.indice_campo("ID")) != 0) select grid;
+					var r = from grid in grdDocumentos.Rows.Cast<DataGridViewRow>() where !(Operators.CompareString(grid.Cells["ID"].Value.ToString(), documentos_incidencia.indice_campo("ID"), false) != 0) select grid;
 					if (r.ToList().Count > 0) {
 						grdDocumentos.CurrentCell = r.ToList()[0].Cells[0];
 					}
@@ -129,7 +129,7 @@ namespace Digitalización
 				// appears once per link, so dt_documentos can hold more rows than pages. ISNULL
 				// gives a page without an incidence Incidencia '-1', which the colouring and
 				// filters rely on.
-				string strSQL = "SELECT dc.idlote as id_lote,dc.pagina,dc.NomArchivoTIF as NomArchivo,dc.NumHistoria as NHC,dc.eliminada,ti.descripcion, (select TOP 1 NOMBRE from fip where numhistoria=dc.numhistoria) as nombre,(select TOP 1 APELLIDO1 from fip where numhistoria=dc.numhistoria) as APELLIDO1,(select TOP 1 APELLIDO2 from fip where numhistoria=dc.numhistoria) as APELLIDO2, isnull(dc.girado,'0') girado,dc.VerificadoDigi,isnull(dc.Incidencia ,'-1') Incidencia,isnull(dc.CorregidoDigi ,'0') Corregida,dc.iddocumento as ID,isnull(dc.BarcodeDet,0) BarcodeDet, isnull(dc.CorregidoDigi ,'0') CorregidoDigi, ti.idincidencia as codigo,Isnull(ti.idincidencia,'0') as ID_incidencia from DOCUMENTOS dc LEFT OUTER JOIN DOCUMENTOSINCIDENCIAS di ON dc.IdDocumento = di.IdDocumento LEFT OUTER JOIN TIPOSINCIDENCIAS ti ON di.IdIncidencia = ti.IdIncidencia AND ti.tipo = " + "'DIGI'" + " WHERE     (dc.idlote = @idlote) ORDER BY dc.pagina asc ";
+				string strSQL = "SELECT dc.idlote as id_lote,dc.pagina,dc.NomArchivoTIF as NomArchivo,dc.NumHistoria as NHC,dc.eliminada,ti.descripcion, (select TOP 1 NOMBRE from fip where numhistoria=dc.numhistoria) as nombre,(select TOP 1 APELLIDO1 from fip where numhistoria=dc.numhistoria) as APELLIDO1,(select TOP 1 APELLIDO2 from fip where numhistoria=dc.numhistoria) as APELLIDO2, isnull(dc.girado,'0') girado,dc.VerificadoDigi,isnull(dc.Incidencia ,'-1') Incidencia,isnull(dc.CorregidoDigi ,'0') Corregida,dc.iddocumento as ID,isnull(dc.BarcodeDet,0) BarcodeDet, isnull(dc.CorregidoDigi ,'0') CorregidoDigi, ti.idincidencia as codigo,Isnull(ti.idincidencia,'0') as ID_incidencia,isnull((select TOP 1 Hospital from fip where numhistoria=dc.numhistoria),'') as Hospital from DOCUMENTOS dc LEFT OUTER JOIN DOCUMENTOSINCIDENCIAS di ON dc.IdDocumento = di.IdDocumento LEFT OUTER JOIN TIPOSINCIDENCIAS ti ON di.IdIncidencia = ti.IdIncidencia AND ti.tipo = " + "'DIGI'" + " WHERE     (dc.idlote = @idlote) ORDER BY dc.pagina asc ";
 				dt_documentos = consultarTabla(strSQL, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@idlote", frmContenedorMDI.oLote._idlote));
 				grdDocumentos.DataSource = dt_documentos;
 				// Replaces the title every time, so the "- Lote" suffix added in inicializarDatos
@@ -175,7 +175,7 @@ namespace Digitalización
 					// Rebuilds the navigation list from rows with Incidencia "1" that are not yet
 					// corrected. The "Corregida" flag set by the Return key removes a row from the
 					// list.
-					var documentos = from elemento in dt_documentos.Rows.Cast<DataRow>() where !(ObjectType.StrCmp(elemento["Incidencia"].ToString(), "1") != 0) & !(ObjectType.StrCmp(elemento["corregidoDigi"].ToString(), "1") == 0) select elemento;
+					var documentos = from elemento in dt_documentos.Rows.Cast<DataRow>() where !(Operators.CompareString(elemento["Incidencia"].ToString(), "1", false) != 0) & !(Operators.CompareString(elemento["corregidoDigi"].ToString(), "1", false) == 0) select elemento;
 					List<DataRow> documentosLista = documentos.ToList();
 					documentos_incidencia.reincio(ref documentosLista);
 					// Keeps the caller's row position after a reload. If the reload left fewer
@@ -216,16 +216,16 @@ namespace Digitalización
 						// The first match wins. An incidence (red) overrides the barcode states,
 						// and "eliminada" only shows when neither applies. Incidencia "0" is light
 						// blue, and the '-1' default keeps the default colour.
-						if (ObjectType.StrCmp(_grid.Cells["Incidencia"].Value.ToString(), "1") == 0) {
+						if (Operators.CompareString(_grid.Cells["Incidencia"].Value.ToString(), "1", false) == 0) {
 							_grid.DefaultCellStyle.BackColor = Color.Red;
 						}
-						else if (ObjectType.StrCmp(_grid.Cells["barcodedet"].Value.ToString(), "1") == 0) {
+						else if (Operators.CompareString(_grid.Cells["barcodedet"].Value.ToString(), "1", false) == 0) {
 							_grid.DefaultCellStyle.BackColor = Color.LightGreen;
 						}
-						else if (ObjectType.StrCmp(_grid.Cells["BarcodeDet"].Value.ToString(), "3") == 0) {
+						else if (Operators.CompareString(_grid.Cells["BarcodeDet"].Value.ToString(), "3", false) == 0) {
 							_grid.DefaultCellStyle.BackColor = Color.LimeGreen;
 						}
-						else if (ObjectType.StrCmp(_grid.Cells["eliminada"].Value.ToString(), "1") == 0) {
+						else if (Operators.CompareString(_grid.Cells["eliminada"].Value.ToString(), "1", false) == 0) {
 							_grid.DefaultCellStyle.BackColor = Color.DarkBlue;
 						}
 						else if (ObjectType.ObjTst(_grid.Cells["Incidencia"].Value, "0", false) == 0) {
@@ -287,7 +287,7 @@ namespace Digitalización
 					}
 
 					if (errorLanzandoAplicacion) {
-						if (ObjectType.StrCmp(argumentos, "") != 0)
+						if (Operators.CompareString(argumentos, "", false) != 0)
 							proceso.StartInfo.Arguments = argumentos;
 						proceso.StartInfo.WorkingDirectory = _file.Directory.FullName;
 						proceso.StartInfo.FileName = rutaEjecutable;
@@ -521,7 +521,7 @@ namespace Digitalización
 					string rutaimg = imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
 					if (grdDocumentos.CurrentRow != null) {
 						if (File.Exists(rutaimg)) {
-							Image im = Image.FromFile(rutaimg);
+							Image im = Image.FromFile(rutaimg.Replace('\\', Path.DirectorySeparatorChar));
 							frmZoom _frm = new frmZoom(ref im);
 							_frm.ShowDialog();
 							im.Dispose();
@@ -617,8 +617,6 @@ namespace Digitalización
 					break;
 				case Keys.F:
 					if (grdDocumentos.CurrentRow != null) {
-						// Reads a "Hospital" cell, but that column is not in the grid query, so
-						// the lookup throws.
 						frmEdicionFip _frm = new frmEdicionFip(Conversions.ToString(grdDocumentos.CurrentRow.Cells["Hospital"].Value), Conversions.ToString(grdDocumentos.CurrentRow.Cells["NHC"].Value));
 						_frm.ShowDialog();
 						fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
@@ -647,7 +645,7 @@ namespace Digitalización
 			if (grdDocumentos.CurrentRow != null) {
 				if (documentos_incidencia.indice_mover(direccion)) {
 					if (direccion == -1) {
-						if (ObjectType.StrCmp(grdDocumentos.CurrentRow.Cells["Incidencia"].Value.ToString(), "1") == 0) {
+						if (Operators.CompareString(grdDocumentos.CurrentRow.Cells["Incidencia"].Value.ToString(), "1", false) == 0) {
 							List<DataRow> r = (List<DataRow>)documentos_incidencia.registro_buscaID(grdDocumentos.CurrentRow.Cells["ID"].Value.ToString());
 							if (r.Count > 0) {
 								DataRow registro = r[0];
@@ -662,7 +660,7 @@ namespace Digitalización
 					else {
 						// Selects the grid row whose ID matches the new index position, skipping
 						// rows whose incidence id is "2".
-						var r = from grid in grdDocumentos.Rows.Cast<DataGridViewRow>() where !(ObjectType.StrCmp(grid.Cells["ID_incidencia"].Value.ToString(), "2") == 0) & !(ObjectType.StrCmp(grid.Cells["ID"].Value.ToString(), documentos_incidencia.indice_campo("ID")) != 0) select grid;
+						var r = from grid in grdDocumentos.Rows.Cast<DataGridViewRow>() where !(Operators.CompareString(grid.Cells["ID_incidencia"].Value.ToString(), "2", false) == 0) & !(Operators.CompareString(grid.Cells["ID"].Value.ToString(), documentos_incidencia.indice_campo("ID"), false) != 0) select grid;
 						if (r.ToList().Count > 0) {
 							this.grdDocumentos.CurrentCell = r.ToList()[0].Cells[0];
 						}
@@ -856,7 +854,7 @@ namespace Digitalización
 		public void fnc_registro_mover()
 		{
 			string respuesta = Interaction.InputBox("Seleccione la página donde desea mover el documento seleccionado", "Mover documento", "", -1, -1);
-			if (ObjectType.StrCmp(respuesta, "") == 0) {
+			if (Operators.CompareString(respuesta, "", false) == 0) {
 				Interaction.MsgBox("Selecciono cancelar", MsgBoxStyle.OkOnly, null);
 			}
 			else {
@@ -1013,7 +1011,7 @@ namespace Digitalización
 		{
 			// Mover un documento
 			string respuesta = Interaction.InputBox("Reasigne el nuevo numero de pagina al documento seleccionado", "Mover documento seleccionado", "", -1, -1);
-			if (ObjectType.StrCmp(respuesta, "") != 0) {
+			if (Operators.CompareString(respuesta, "", false) != 0) {
 				if (Versioned.IsNumeric(respuesta)) {
 				}
 				else {
@@ -1047,13 +1045,13 @@ namespace Digitalización
 
 		private void CtrlModificar_click(object sender, EventArgs e)
 		{
-			// Column 14 is taken as the document id by position, in the query's column order.
+			// Column 13 (ID) is taken as the document id by position, in the query's column order.
 			// Reordering the SELECT changes which value is updated.
-			Interaction.MsgBox(grdDocumentos.SelectedRows[0].Cells[14].Value, MsgBoxStyle.OkOnly, null);
+			Interaction.MsgBox(grdDocumentos.SelectedRows[0].Cells[13].Value, MsgBoxStyle.OkOnly, null);
 			string borradoAlFinal = "";
 			bool correcto = true;
 			long numeroHistoria;
-			if (ObjectType.StrCmp(txtNHC.Text, "") == 0) {
+			if (Operators.CompareString(txtNHC.Text, "", false) == 0) {
 				correcto = false;
 			}
 			else if (!long.TryParse(txtNHC.Text, out numeroHistoria)) {
@@ -1066,7 +1064,7 @@ namespace Digitalización
 			else {
 				string strSQL = "update documentos set numhistoria = @numhistoria where iddocumento = @iddocumento";
 				int filas = 0;
-				filas = ejecutarSentencia(strSQL, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@numhistoria", long.Parse(txtNHC.Text)), new SqlParameter("@iddocumento", grdDocumentos.SelectedRows[0].Cells[14].Value));
+				filas = ejecutarSentencia(strSQL, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@numhistoria", long.Parse(txtNHC.Text)), new SqlParameter("@iddocumento", grdDocumentos.SelectedRows[0].Cells[13].Value));
 				fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
 			}
 		}
@@ -1081,7 +1079,7 @@ namespace Digitalización
 			string SentenciaRecortarImagen = default;
 			Process process = new Process();
 			string strparams = "0";
-			if (ObjectType.StrCmp(@params, "0") == 0) {
+			if (Operators.CompareString(@params, "0", false) == 0) {
 				// Eliminar vuelta blanco arriba y blanco abajo
 				System.Diagnostics.ProcessStartInfo startInfo = process.StartInfo;
 				startInfo.CreateNoWindow = true;
@@ -1092,7 +1090,7 @@ namespace Digitalización
 				startInfo.Arguments = " -overwrite -out tiff -autocrop 40 0 0 0 " + nomarchivo;
 				startInfo = null;
 			}
-			else if (ObjectType.StrCmp(@params, "1") == 0) {
+			else if (Operators.CompareString(@params, "1", false) == 0) {
 				// Eliminar vuelta blanco arriba 
 				System.Diagnostics.ProcessStartInfo startInfo = process.StartInfo;
 				startInfo.CreateNoWindow = true;
@@ -1103,7 +1101,7 @@ namespace Digitalización
 				startInfo.Arguments = " -overwrite -out tiff -autocrop 100 0 0 0 " + nomarchivo;
 				startInfo = null;
 			}
-			else if (ObjectType.StrCmp(@params, "2") == 0) {
+			else if (Operators.CompareString(@params, "2", false) == 0) {
 				// hacer margenes
 				System.Diagnostics.ProcessStartInfo startInfo = process.StartInfo;
 				startInfo.CreateNoWindow = true;
@@ -1114,7 +1112,7 @@ namespace Digitalización
 				startInfo.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 0 0 0 -canvas 101%% 101%% center " + nomarchivo;
 				startInfo = null;
 			}
-			else if (ObjectType.StrCmp(@params, "3") == 0) {
+			else if (Operators.CompareString(@params, "3", false) == 0) {
 				System.Diagnostics.ProcessStartInfo startInfo = process.StartInfo;
 				startInfo.CreateNoWindow = true;
 				startInfo.UseShellExecute = false;
@@ -1163,7 +1161,7 @@ namespace Digitalización
 		/// The connection is opened and closed by Fill. The parameters are attached to this
 		/// command, so the same SqlParameter instance cannot be reused in a later call.
 		/// </summary>
-		private static DataTable consultarTabla(string sentencia, string cadenaConexion, params SqlParameter[] parametros)
+		internal static DataTable consultarTabla(string sentencia, string cadenaConexion, params SqlParameter[] parametros)
 		{
 			DataTable tabla = new DataTable();
 			using (SqlConnection conexion = new SqlConnection(cadenaConexion))
@@ -1175,7 +1173,7 @@ namespace Digitalización
 			return tabla;
 		}
 
-		private static int ejecutarSentencia(string sentencia, string cadenaConexion, params SqlParameter[] parametros)
+		internal static int ejecutarSentencia(string sentencia, string cadenaConexion, params SqlParameter[] parametros)
 		{
 			using (SqlConnection conexion = new SqlConnection(cadenaConexion))
 			using (SqlCommand comando = new SqlCommand(sentencia, conexion)) {

@@ -1026,7 +1026,7 @@ namespace Digitalización
                 // next visit.
                 if (string.Equals(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["verificadoDigi"].ToString(), "0", StringComparison.Ordinal))
                 {
-                    string consulta = "UPDATE " + frmContenedorMDI.oProyecto._NombreBaseDatos + ".dbo.documentos  SET verificadoDigi='1',fechaVerificadoDigi=getdate(),usuarioVerificadoDigi='" + frmContenedorMDI.oUsuario._login + "' WHERE ID='" + dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString() + "'";
+                    string consulta = "UPDATE " + frmContenedorMDI.oProyecto._NombreBaseDatos + ".dbo.documentos  SET verificadoDigi='1',fechaVerificadoDigi=getdate(),usuarioVerificadoDigi='" + frmContenedorMDI.oUsuario._login + "' WHERE iddocumento='" + dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString() + "'";
                     int filasAfectadas = -1;
                     if (clsAccesoDatosSQL.ejecutaSQLEjecucion(consulta, MySettingsProperty.Settings.cadenaConexion, ref filasAfectadas))
                         dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["verificadoDigi"] = "1";
@@ -1230,7 +1230,7 @@ namespace Digitalización
                             {
                                 // Image.FromFile keeps the file locked until Dispose, so the file
                                 // stays locked while the zoom dialog is open.
-                                Image imagen = Image.FromFile(imgPath);
+                                Image imagen = Image.FromFile(imgPath.Replace('\\', Path.DirectorySeparatorChar));
                                 var frmZoom = new frmZoom(ref imagen);
                                 frmZoom.ShowDialog();
                                 imagen.Dispose();

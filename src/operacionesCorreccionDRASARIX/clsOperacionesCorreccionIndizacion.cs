@@ -78,7 +78,7 @@ namespace Digitalización.operacionesCorreccionDRASARIX
             // The setting is read on every call and must convert to an integer; only the exact
             // values 400, 250, 100 and 65 select a non-zero allowance, any other value yields 0
             // for every lot size.
-            int codigonivelcalidad = Convert.ToInt32(Digitalización.Properties.Settings.Default.PorcentajeTolerancia);
+            int codigonivelcalidad = Convert.ToInt32(Digitalización.My.MySettings.Default.PorcentajeTolerancia);
 
             // Up to 25 documents no defect is tolerated at any quality level.
             if (cantidadDocumentos >= 1 & cantidadDocumentos <= 8)

@@ -1,0 +1,6 @@
+namespace LibreriaCadenaProduccion.Entidades
+{
+    public class ClsIncidencia
+    {
+    }
+}

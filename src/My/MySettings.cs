@@ -1,0 +1,75 @@
+using System.Configuration;
+using Microsoft.VisualBasic.CompilerServices;
+
+namespace Digitalización.My
+{
+    /// <summary>Configuracion de la aplicacion (app.config, seccion userSettings).</summary>
+    internal sealed class MySettings : ApplicationSettingsBase
+    {
+        private static readonly MySettings defaultInstance = (MySettings)Synchronized(new MySettings());
+
+        public static MySettings Default
+        {
+            get { return defaultInstance; }
+        }
+
+        /// <summary>Base de datos general; cada proyecto usa la misma con su propio catalogo.</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("Data Source=127.0.0.1,14330;Initial Catalog=General;User ID=digitalizacion;Password=digitalizacion")]
+        public string cadenaConexion
+        {
+            get { return (string)this["cadenaConexion"]; }
+            set { this["cadenaConexion"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string RutaDescargaImagenes
+        {
+            get { return (string)this["RutaDescargaImagenes"]; }
+            set { this["RutaDescargaImagenes"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string RutaEjecutableRetoque
+        {
+            get { return (string)this["RutaEjecutableRetoque"]; }
+            set { this["RutaEjecutableRetoque"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string rutaAplicacionEscaner
+        {
+            get { return (string)this["rutaAplicacionEscaner"]; }
+            set { this["rutaAplicacionEscaner"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool separadorCaratula
+        {
+            get { return (bool)this["separadorCaratula"]; }
+            set { this["separadorCaratula"] = value; }
+        }
+
+        /// <summary>Nivel de calidad de la norma ISO 2859: 400, 250, 100 o 65.</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("250")]
+        public int PorcentajeTolerancia
+        {
+            get { return (int)this["PorcentajeTolerancia"]; }
+            set { this["PorcentajeTolerancia"] = value; }
+        }
+    }
+
+    [StandardModule]
+    internal sealed class MySettingsProperty
+    {
+        internal static MySettings Settings
+        {
+            get { return MySettings.Default; }
+        }
+    }
+}

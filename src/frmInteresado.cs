@@ -1,0 +1,62 @@
+using System;
+using System.Data.SqlClient;
+using System.Windows.Forms;
+
+namespace Digitalización
+{
+    /// <summary>
+    /// Alta en FIP de una persona que no estaba, con su DNI como SIP. Al aceptar deja el DNI en
+    /// modGeneral.dniAñadido y añadidoInteresado a true.
+    /// </summary>
+    public class frmInteresado : Form
+    {
+        public TextBox txtExpediente;
+        internal TextBox txtNombre;
+        internal TextBox txtApellido1;
+        internal TextBox txtApellido2;
+        internal Button btnAceptar;
+
+        public frmInteresado()
+        {
+            txtExpediente = new TextBox();
+            txtNombre = new TextBox();
+            txtApellido1 = new TextBox();
+            txtApellido2 = new TextBox();
+            string[] etiquetas = { "DNI", "Nombre", "Apellido 1", "Apellido 2" };
+            TextBox[] cuadros = { txtExpediente, txtNombre, txtApellido1, txtApellido2 };
+            for (int i = 0; i < cuadros.Length; i++)
+            {
+                Controls.Add(new Label { Text = etiquetas[i], Location = new System.Drawing.Point(12, 15 + 28 * i), AutoSize = true });
+                cuadros[i].SetBounds(90, 12 + 28 * i, 220, 20);
+                Controls.Add(cuadros[i]);
+            }
+            btnAceptar = new Button { Text = "Aceptar", Location = new System.Drawing.Point(154, 128) };
+            var btnCancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(235, 128) };
+            btnAceptar.Click += btnAceptar_Click;
+            Controls.Add(btnAceptar);
+            Controls.Add(btnCancelar);
+            AcceptButton = btnAceptar;
+            CancelButton = btnCancelar;
+            ClientSize = new System.Drawing.Size(322, 163);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            Text = "Nuevo interesado";
+        }
+
+        private void btnAceptar_Click(object sender, EventArgs e)
+        {
+            string dni = txtExpediente.Text.Trim().ToUpper();
+            // validaDni devuelve "" si el DNI es correcto, la letra si falta, o el motivo del error.
+            string validacion = modGeneral.validaDni(dni);
+            if (validacion.Length > 1)
+            {
+                MessageBox.Show(validacion);
+                return;
+            }
+            frmCorreccion.ejecutarSentencia("INSERT INTO FIP (Nombre, Apellido1, Apellido2, SIP) VALUES (@nombre, @apellido1, @apellido2, @sip)", frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@nombre", txtNombre.Text.Trim()), new SqlParameter("@apellido1", txtApellido1.Text.Trim()), new SqlParameter("@apellido2", txtApellido2.Text.Trim()), new SqlParameter("@sip", dni));
+            modGeneral.dniAñadido = dni;
+            modGeneral.añadidoInteresado = true;
+            DialogResult = DialogResult.OK;
+        }
+    }
+}
