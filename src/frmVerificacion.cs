@@ -962,8 +962,8 @@ namespace Digitalización
                 Text = My.MyProject.Forms.frmContenedorMDI.Text + frmContenedorMDI.oLote._nombreCompleto + " Número Documentos " + dt_documentos.Rows.Count.ToString();
                 grdDocumentos.Columns["id_lote"].Visible = true;
                 grdDocumentos.Columns["id_lote"].Width = Conversions.ToInteger("40");
-                grdDocumentos.Columns["Pagina"].Visible = true;
-                grdDocumentos.Columns["Pagina"].Width = Conversions.ToInteger("40");
+                grdDocumentos.Columns["pagina"].Visible = true;
+                grdDocumentos.Columns["pagina"].Width = Conversions.ToInteger("40");
                 grdDocumentos.Columns["eliminada"].Visible = true;
                 grdDocumentos.Columns["eliminada"].Width = Conversions.ToInteger("40");
                 grdDocumentos.Columns["NomArchivo"].Visible = true;
@@ -972,20 +972,20 @@ namespace Digitalización
                 grdDocumentos.Columns["NHC"].Width = Conversions.ToInteger("80");
                 grdDocumentos.Columns["nombre"].Visible = true;
                 grdDocumentos.Columns["nombre"].Width = Conversions.ToInteger("100");
-                grdDocumentos.Columns["apellido1"].Visible = true;
-                grdDocumentos.Columns["apellido1"].Width = Conversions.ToInteger("100");
-                grdDocumentos.Columns["apellido2"].Visible = true;
-                grdDocumentos.Columns["apellido2"].Width = Conversions.ToInteger("100");
-                grdDocumentos.Columns["Girado"].Visible = true;
-                grdDocumentos.Columns["Girado"].Width = Conversions.ToInteger("20");
-                grdDocumentos.Columns["Id"].Visible = true;
-                grdDocumentos.Columns["Id"].Width = Conversions.ToInteger("20");
+                grdDocumentos.Columns["APELLIDO1"].Visible = true;
+                grdDocumentos.Columns["APELLIDO1"].Width = Conversions.ToInteger("100");
+                grdDocumentos.Columns["APELLIDO2"].Visible = true;
+                grdDocumentos.Columns["APELLIDO2"].Width = Conversions.ToInteger("100");
+                grdDocumentos.Columns["girado"].Visible = true;
+                grdDocumentos.Columns["girado"].Width = Conversions.ToInteger("20");
+                grdDocumentos.Columns["ID"].Visible = true;
+                grdDocumentos.Columns["ID"].Width = Conversions.ToInteger("20");
                 grdDocumentos.Columns["Incidencia"].Visible = false;
-                grdDocumentos.Columns["Descripcion"].Visible = true;
-                grdDocumentos.Columns["Descripcion"].Width = 90;
+                grdDocumentos.Columns["descripcion"].Visible = true;
+                grdDocumentos.Columns["descripcion"].Width = 90;
                 grdDocumentos.Columns["BarcodeDet"].Visible = false;
                 grdDocumentos.Columns["Corregida"].Visible = false;
-                grdDocumentos.Columns["Codigo"].Visible = false;
+                grdDocumentos.Columns["codigo"].Visible = false;
                 // Sorting is switched off on every column, so a grid row index always matches the
                 // dt_documentos row index. Many handlers here read
                 // dt_documentos.Rows[CurrentRow.Index], so letting the user sort would point them

@@ -1,14 +1,13 @@
 #!/bin/bash
 # Prepara la carpeta de trabajo de la muestra (se rehace entera): imagenes del lote y su copia de
 # importacion, el proyecto con las rutas de esta maquina, y los programas externos donde el
-# programa los busca. Uso: preparar.sh <carpeta> (el programa se arranca con ella como directorio).
+# programa los busca (colocar.sh). Uso: preparar.sh <carpeta> (el programa se arranca con ella como directorio).
 set -e
 RAIZ=$(cd "$(dirname "$0")/../.." && pwd)
 RUN=$(mkdir -p "$1" && cd "$1" && pwd)
 ZXING="$RAIZ/LibreriaCadenaProduccion/bin/Debug/net48/zxing.dll"
 rm -rf "$RUN/imagenes" "$RUN/importacion" "$RUN/C:" "$RUN"/C:\\* "$RUN/datos.db"
 mkdir -p "$RUN/imagenes/1" "$RUN/importacion/LOTE0001" "$RUN/descargas"
-ln -sfn "$RAIZ/stubs/herramientas" "$RUN/herramientas"
 
 # Paginas 1 y 5: caratulas con el numero de historia en codigo de barras.
 for n in 1 2 3 4 5 6 7 8; do
@@ -28,10 +27,4 @@ INSERT INTO proyectos (CodigoProyecto, NombreProyecto, NombreBaseDatos, RutaImag
 GO
 SQL
 
-# frmVerificacion arranca mogrify desde una carpeta fija de Windows. Mono comprueba el nombre tal
-# cual (con barras invertidas), ejecuta la ruta con barras normales y cambia a la carpeta de
-# trabajo dejando la barra invertida final.
-IM='C:/Archivos de programa/ImageMagick-6.8.7-Q8'
-mkdir -p "$RUN/$IM" "$RUN/$IM\\"
-ln -sfn "$RAIZ/stubs/herramientas/mogrify" "$RUN/$IM/mogrify"
-ln -sfn "$RAIZ/stubs/herramientas/mogrify" "$RUN/${IM//\//\\}\\mogrify"
+bash "$RAIZ/stubs/herramientas/colocar.sh" "$RUN"
