@@ -21,7 +21,7 @@ namespace Digitalización
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmCorreccion));
-			this.grdDocumentos = new System.Windows.Forms.DataGridView();
+			this.grdDocumentos = new RejillaDocumentos();
 			this.pnl_registro = new System.Windows.Forms.GroupBox();
 			this.GroupBox3 = new System.Windows.Forms.GroupBox();
 			this.Tipo2 = new System.Windows.Forms.RadioButton();

@@ -470,7 +470,7 @@ namespace Digitalización
         {
             var resources = new ComponentResourceManager(typeof(frmVerificacion));
             PictureBox1 = new AxImgeditLibCtl.AxImgEdit();
-            grdDocumentos = new DataGridView();
+            grdDocumentos = new RejillaDocumentos();
             ListBox1 = new ListBox();
             GroupBox4 = new GroupBox();
             btnSig = new Button();
