@@ -23,7 +23,7 @@ namespace Digitalización.My
         }
 
         [UserScopedSetting]
-        [DefaultSettingValue("descargas")]
+        [DefaultSettingValue("./descargas")]
         public string RutaDescargaImagenes
         {
             get { return (string)this["RutaDescargaImagenes"]; }
@@ -31,7 +31,7 @@ namespace Digitalización.My
         }
 
         [UserScopedSetting]
-        [DefaultSettingValue("herramientas/retoque")]
+        [DefaultSettingValue("./herramientas/retoque")]
         public string RutaEjecutableRetoque
         {
             get { return (string)this["RutaEjecutableRetoque"]; }
@@ -39,7 +39,7 @@ namespace Digitalización.My
         }
 
         [UserScopedSetting]
-        [DefaultSettingValue("herramientas/escaner")]
+        [DefaultSettingValue("./herramientas/escaner")]
         public string rutaAplicacionEscaner
         {
             get { return (string)this["rutaAplicacionEscaner"]; }

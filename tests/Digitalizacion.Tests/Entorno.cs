@@ -97,7 +97,7 @@ namespace Digitalizacion.Tests
             var lote = new Lote(Valor("SELECT isnull(max(idlote), 0) + 1 FROM lotes"));
             Directory.CreateDirectory(lote.Carpeta);
             Directory.CreateDirectory(lote.CarpetaImportacion);
-            Ejecutar("INSERT INTO lotes (idlote, nombreCompleto, estado, grises) VALUES (@idlote, @nombre, 'Escaneado', 0)", new SqlParameter("@idlote", lote.Id), new SqlParameter("@nombre", lote.Nombre));
+            Ejecutar("INSERT INTO lotes (idlote, nombreCompleto, estado, DAT, grises) VALUES (@idlote, @nombre, 'Escaneado', 'Historias', 0)", new SqlParameter("@idlote", lote.Id), new SqlParameter("@nombre", lote.Nombre));
             for (int pagina = 1; pagina <= paginas; pagina++)
             {
                 string nombre = "IMG" + pagina.ToString("D5") + ".tif";
@@ -188,6 +188,17 @@ namespace Digitalizacion.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Todos los controles del formulario, tambien los anidados.</summary>
+        public static IEnumerable<Control> Controles(Control padre)
+        {
+            foreach (Control hijo in padre.Controls)
+            {
+                yield return hijo;
+                foreach (Control nieto in Controles(hijo))
+                    yield return nieto;
+            }
+        }
+
         public static T Campo<T>(object objeto, string nombre)
         {
             return (T)objeto.GetType().GetField(nombre, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(objeto);
@@ -212,6 +223,18 @@ namespace Digitalizacion.Tests
         public string Imagen(int pagina)
         {
             return Path.Combine(Carpeta, "IMG" + pagina.ToString("D5") + ".tif");
+        }
+
+        /// <summary>UPDATE de una pagina del lote con la asignacion dada.</summary>
+        public void Asignar(string asignacion, int pagina)
+        {
+            Entorno.Ejecutar("UPDATE documentos SET " + asignacion + " WHERE idlote = @idlote AND pagina = @pagina", new SqlParameter("@idlote", Id), new SqlParameter("@pagina", pagina));
+        }
+
+        /// <summary>La incidencia que deja marcada la verificacion.</summary>
+        public void Incidencia(int pagina, int idincidencia)
+        {
+            Entorno.Ejecutar("INSERT INTO documentosincidencias (iddocumento, idincidencia, tipo) VALUES (@id, @incidencia, 'DIGI'); UPDATE documentos SET Incidencia = 1 WHERE iddocumento = @id", new SqlParameter("@id", IdDocumento(pagina)), new SqlParameter("@incidencia", idincidencia));
         }
 
         public DataTable Paginas()

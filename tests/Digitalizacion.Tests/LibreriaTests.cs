@@ -16,17 +16,13 @@ namespace Digitalizacion.Tests
             return tabla.Rows.Cast<DataRow>().Select(r => System.Convert.ToInt32(r["pagina"])).ToArray();
         }
 
-        private static void Ejecutar(Lote lote, string asignacion, int pagina)
-        {
-            Entorno.Ejecutar("UPDATE documentos SET " + asignacion + " WHERE idlote = @idlote AND pagina = @pagina", new SqlParameter("@idlote", lote.Id), new SqlParameter("@pagina", pagina));
-        }
 
         [Fact]
         public void listado_con_un_filtro_y_con_el_segundo_filtro_que_cierra_el_parentesis()
         {
             var lote = Entorno.NuevoLote(4);
-            Ejecutar(lote, "BarCodeDet = 1", 2);
-            Ejecutar(lote, "eliminada = 1", 3);
+            lote.Asignar("BarCodeDet = 1", 2);
+            lote.Asignar("eliminada = 1", 3);
             string id = lote.Id.ToString();
             Assert.Equal(new[] { 1, 2, 3, 4 }, Paginas(clsAccesoDatosSQL.ObtenerListadoParaValorParametro("documentos", "pagina", "idlote", id, Entorno.CadenaProyecto, null, null, "pagina")));
             Assert.Equal(new[] { 1, 4 }, Paginas(clsAccesoDatosSQL.ObtenerListadoParaValorParametro("documentos", "pagina", "idlote", id, Entorno.CadenaProyecto, "eliminada <> 1 and (barcodedet is null or barcodedet", "0)", "pagina")));
@@ -54,7 +50,7 @@ namespace Digitalizacion.Tests
             string id = lote.Id.ToString();
             Assert.Equal(new[] { 1, 3 }, Paginas(clsAccesoDatosSQL.ObtenerListadoIndizacionPrimerDoc(false, "documentos", "pagina", "idlote", id, Entorno.CadenaProyecto, "pagina")));
             Assert.Empty(Paginas(clsAccesoDatosSQL.ObtenerListadoIndizacionPrimerDoc(true, "documentos", "pagina", "idlote", id, Entorno.CadenaProyecto, "pagina")));
-            Ejecutar(lote, "vinculada = 1", 4);
+            lote.Asignar("vinculada = 1", 4);
             Assert.Equal(new[] { 4 }, Paginas(clsAccesoDatosSQL.ObtenerListadoIndizacionPrimerDoc(true, "documentos", "pagina", "idlote", id, Entorno.CadenaProyecto, "pagina")));
         }
 

@@ -12,10 +12,6 @@ namespace Digitalizacion.Tests
     /// <summary>frmVerificacion sobre un lote del sustituto de SQL Server, como lo abre el programa.</summary>
     public class VerificacionTests
     {
-        private static void Asignar(Lote lote, string asignacion, int pagina)
-        {
-            Entorno.Ejecutar("UPDATE documentos SET " + asignacion + " WHERE idlote = @idlote AND pagina = @pagina", new SqlParameter("@idlote", lote.Id), new SqlParameter("@pagina", pagina));
-        }
 
         private static frmVerificacion Abrir(Lote lote)
         {
@@ -34,9 +30,9 @@ namespace Digitalizacion.Tests
         public void al_abrir_desde_el_menu_lista_las_paginas_con_sus_colores_y_muestra_la_primera()
         {
             var lote = Entorno.NuevoLote(6);
-            Asignar(lote, "Incidencia = 1", 2);
-            Asignar(lote, "BarCodeDet = 1", 3);
-            Asignar(lote, "eliminada = 1", 4);
+            lote.Asignar("Incidencia = 1", 2);
+            lote.Asignar("BarCodeDet = 1", 3);
+            lote.Asignar("eliminada = 1", 4);
             using (var dialogos = new Dialogos())
             {
                 var f = Entorno.AbrirDesdeMenu<frmVerificacion>("Verificación", lote, dialogos);
