@@ -54,10 +54,7 @@ namespace Digitalizacion.Tests
 
         public static string RutaRaiz(params string[] partes)
         {
-            string raiz = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(raiz, "Digitalizacion.slnx")))
-                raiz = Path.GetDirectoryName(raiz.TrimEnd('/'));
-            return Path.Combine(new[] { raiz }.Concat(partes).ToArray());
+            return Repositorio.Ruta(partes);
         }
 
         public static int Ejecutar(string sql, params SqlParameter[] parametros)
@@ -202,6 +199,18 @@ namespace Digitalizacion.Tests
         public static T Campo<T>(object objeto, string nombre)
         {
             return (T)objeto.GetType().GetField(nombre, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(objeto);
+        }
+    }
+
+    /// <summary>Rutas dentro del repositorio (la carpeta que tiene Digitalizacion.slnx).</summary>
+    internal static class Repositorio
+    {
+        public static string Ruta(params string[] partes)
+        {
+            string raiz = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(raiz, "Digitalizacion.slnx")))
+                raiz = Path.GetDirectoryName(raiz.TrimEnd('/'));
+            return Path.Combine(new[] { raiz }.Concat(partes).ToArray());
         }
     }
 
