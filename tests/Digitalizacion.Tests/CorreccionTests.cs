@@ -43,18 +43,6 @@ namespace Digitalizacion.Tests
             return valor is DBNull ? -1 : Convert.ToInt32(valor);
         }
 
-        /// <summary>Espera (atendiendo mensajes) a que se cumpla la condicion, como mucho diez segundos.</summary>
-        private static void Esperar(Func<bool> condicion)
-        {
-            var reloj = Stopwatch.StartNew();
-            while (!condicion() && reloj.ElapsedMilliseconds < 10000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(condicion());
-        }
-
         [Fact]
         public void al_abrir_desde_el_menu_muestra_la_primera_pagina_con_incidencia_pendiente()
         {
@@ -172,7 +160,7 @@ namespace Digitalizacion.Tests
             using (var dialogos = new Dialogos())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.S);
-                Esperar(() => f.grdDocumentos.Enabled);
+                Entorno.Esperar(() => f.grdDocumentos.Enabled);
                 Assert.Empty(dialogos.Mensajes);
                 Assert.Equal(tamañoOriginal, new FileInfo(lote.Imagen(3) + ".ori").Length);
                 Assert.NotEqual(tamañoOriginal, new FileInfo(lote.Imagen(3)).Length);
@@ -185,7 +173,7 @@ namespace Digitalizacion.Tests
                 {
                     Entorno.Pulsar(f.grdDocumentos, Keys.Down);
                     Entorno.Pulsar(f.grdDocumentos, Keys.S);
-                    Esperar(() => f.grdDocumentos.Enabled);
+                    Entorno.Esperar(() => f.grdDocumentos.Enabled);
                 }
                 finally
                 {
@@ -195,31 +183,6 @@ namespace Digitalizacion.Tests
                 Assert.Equal(tamañoQuinta, new FileInfo(lote.Imagen(5)).Length);
                 Assert.False(File.Exists(lote.Imagen(5) + ".ori"));
             }
-        }
-
-        /// <summary>Espera a que arranque un programa con el fichero en su linea de ordenes y lo cierra.</summary>
-        private static System.Threading.Tasks.Task<string> CerrarAlAbrirse(string fichero)
-        {
-            return System.Threading.Tasks.Task.Run(() =>
-            {
-                var reloj = Stopwatch.StartNew();
-                while (reloj.ElapsedMilliseconds < 15000)
-                {
-                    foreach (string proceso in Directory.GetDirectories("/proc").Where(d => Path.GetFileName(d).All(char.IsDigit)))
-                    {
-                        string orden;
-                        try { orden = File.ReadAllText(Path.Combine(proceso, "cmdline")).Replace('\0', ' '); }
-                        catch (IOException) { continue; }
-                        if (orden.StartsWith("display") && orden.Contains(fichero))
-                        {
-                            Process.GetProcessById(int.Parse(Path.GetFileName(proceso))).Kill();
-                            return orden;
-                        }
-                    }
-                    Thread.Sleep(50);
-                }
-                return null;
-            });
         }
 
         private static bool Negro(string ruta, int x, int y)
@@ -253,10 +216,10 @@ namespace Digitalizacion.Tests
                 Process.Start("ln", "-sf " + Entorno.RutaRaiz("stubs", "herramientas", programa) + " " + Path.Combine(Application.StartupPath, programa)).WaitForExit();
             using (var f = Abrir())
             {
-                var retoque = CerrarAlAbrirse("IMG00003.tif");
+                var retoque = Entorno.CerrarAlAbrirse("IMG00003.tif");
                 Entorno.Pulsar(f.grdDocumentos, Keys.E);
                 Assert.Contains(Path.Combine(lote.Carpeta, "IMG00003.tif"), retoque.Result);
-                Esperar(() => f.grdDocumentos.Enabled);
+                Entorno.Esperar(() => f.grdDocumentos.Enabled);
 
                 Entorno.Pulsar(f.grdDocumentos, Keys.R);
                 Assert.False(Negro(lote.Imagen(3), 80, 80));

@@ -7,6 +7,8 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Diagnostics;
+using System.Threading;
 using System.Windows.Forms;
 using Digitalización;
 using LibreriaCadenaProduccion.Entidades;
@@ -185,6 +187,43 @@ namespace Digitalizacion.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Espera (atendiendo mensajes) a que se cumpla la condicion, como mucho diez segundos.</summary>
+        public static void Esperar(Func<bool> condicion)
+        {
+            var reloj = Stopwatch.StartNew();
+            while (!condicion() && reloj.ElapsedMilliseconds < 10000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(condicion());
+        }
+
+        /// <summary>Espera a que arranque un programa con el fichero en su linea de ordenes y lo cierra.</summary>
+        public static System.Threading.Tasks.Task<string> CerrarAlAbrirse(string fichero)
+        {
+            return System.Threading.Tasks.Task.Run(() =>
+            {
+                var reloj = Stopwatch.StartNew();
+                while (reloj.ElapsedMilliseconds < 15000)
+                {
+                    foreach (string proceso in Directory.GetDirectories("/proc").Where(d => Path.GetFileName(d).All(char.IsDigit)))
+                    {
+                        string orden;
+                        try { orden = File.ReadAllText(Path.Combine(proceso, "cmdline")).Replace('\0', ' '); }
+                        catch (IOException) { continue; }
+                        if (orden.StartsWith("display") && orden.Contains(fichero))
+                        {
+                            Process.GetProcessById(int.Parse(Path.GetFileName(proceso))).Kill();
+                            return orden;
+                        }
+                    }
+                    Thread.Sleep(50);
+                }
+                return null;
+            });
+        }
+
         /// <summary>Todos los controles del formulario, tambien los anidados.</summary>
         public static IEnumerable<Control> Controles(Control padre)
         {
@@ -265,12 +304,13 @@ namespace Digitalizacion.Tests
     /// <summary>
     /// Responde a los cuadros modales mientras dura una prueba: guarda el texto de cada MessageBox y
     /// lo contesta con la respuesta indicada (Aceptar por omision); los demas formularios modales los
-    /// atiende la siguiente accion de la cola, o se cierran.
+    /// atiende la siguiente accion de la cola (fuera del tick, para que el reloj siga atendiendo los
+    /// cuadros que abra la accion), o se cierran.
     /// </summary>
     internal sealed class Dialogos : IDisposable
     {
         private static readonly Type cuadroMensaje = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm");
-        private readonly Timer reloj = new Timer { Interval = 50 };
+        private readonly System.Windows.Forms.Timer reloj = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly Queue<Action<Form>> acciones = new Queue<Action<Form>>();
         private readonly HashSet<Form> atendidos = new HashSet<Form>();
         public readonly List<string> Mensajes = new List<string>();
@@ -301,7 +341,7 @@ namespace Digitalizacion.Tests
                     f.DialogResult = RespuestaMensajes;
                 }
                 else if (acciones.Count > 0)
-                    acciones.Dequeue()(f);
+                    f.BeginInvoke(acciones.Dequeue(), f);
                 else
                     f.Close();
             }
