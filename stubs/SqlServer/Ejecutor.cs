@@ -31,6 +31,8 @@ static class Ejecutor
             cmd.ExecuteNonQuery();
         }
         c.CreateFunction("fecha103", (object v) => v is null or DBNull ? null : (object)Fecha103(Convert.ToString(v, CultureInfo.InvariantCulture)), true);
+        // es_fecha: the CHECK of datetime columns (SQL Server refuses text that is not a date).
+        c.CreateFunction("es_fecha", (object v) => v is null or DBNull || LeerFecha(Convert.ToString(v, CultureInfo.InvariantCulture)) != null, true);
         return c;
     }
 
@@ -40,11 +42,18 @@ static class Ejecutor
     /// <summary>convert(varchar, x, 103): dd/MM/yyyy from ISO text or from text already in that form.</summary>
     static string Fecha103(string s)
     {
+        DateTime? f = LeerFecha(s);
+        return f == null ? s : f.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>A date written as ISO text or as dd/MM/yyyy (the server's Spanish date format), or null.</summary>
+    static DateTime? LeerFecha(string s)
+    {
         var inv = CultureInfo.InvariantCulture;
         if (DateTime.TryParseExact(s.Trim(), FormatosIso, inv, DateTimeStyles.None, out var f)
             || DateTime.TryParseExact(s.Trim().Split(' ')[0], "dd/MM/yyyy", inv, DateTimeStyles.None, out f))
-            return f.ToString("dd/MM/yyyy", inv);
-        return s;
+            return f;
+        return null;
     }
 
     public static bool EnTransaccion(SqliteConnection c) => SQLitePCL.raw.sqlite3_get_autocommit(c.Handle) == 0;

@@ -309,6 +309,11 @@ static class Traductor
                 }
                 else resto.Add(e[i]);
             }
+            // Values that SQL Server could not convert to the column's type are refused, as it does.
+            string comprobar = tipo == "INTEGER" ? "typeof(" + e[0].Texto + ") = 'integer'"
+                : tipo == "REAL" ? "typeof(" + e[0].Texto + ") IN ('integer', 'real')"
+                : tipo == "DATETIME" ? "es_fecha(" + e[0].Texto + ")" : null;
+            if (comprobar != null) resto.Add(new Tok(TipoTok.Palabra, "CHECK (" + e[0].Texto + " IS NULL OR " + comprobar + ")"));
             partes.Add(string.Join(" ", new[] { e[0].Texto, tipo, Unir(resto) }.Where(x => x != "")));
         }
         return Unir(sig.GetRange(0, abre)) + " (" + string.Join(", ", partes) + ")";
