@@ -28,12 +28,7 @@ namespace Digitalización
             mtxtfechaTerminio = new MaskedTextBox { Mask = "00/00/0000" };
             string[] etiquetas = { "Paciente", "Num. historia", "Episodio", "Servicio", "Fecha inicio", "Fecha término", "Tipo documento" };
             Control[] cuadros = { txtPaciente, txtNumHistoria, txtNumicu, txtServicio, mtxtFEchainicio, mtxtfechaTerminio, txtCodigoDoc };
-            for (int i = 0; i < cuadros.Length; i++)
-            {
-                Controls.Add(new Label { Text = etiquetas[i], Location = new System.Drawing.Point(20, 43 + 36 * i), AutoSize = true });
-                cuadros[i].SetBounds(150, 40 + 36 * i, 300, 22);
-                Controls.Add(cuadros[i]);
-            }
+            Disposicion.Columna(this, etiquetas, cuadros, 40, 150, 300, 36);
             Controls.Add(lblpagina);
         }
 

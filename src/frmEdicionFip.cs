@@ -39,12 +39,7 @@ namespace Digitalización
             txtSIP = new TextBox();
             string[] etiquetas = { "Nombre", "Apellido 1", "Apellido 2", "SIP" };
             TextBox[] cuadros = { txtNombre, txtApellido1, txtApellido2, txtSIP };
-            for (int i = 0; i < cuadros.Length; i++)
-            {
-                Controls.Add(new Label { Text = etiquetas[i], Location = new System.Drawing.Point(12, 15 + 28 * i), AutoSize = true });
-                cuadros[i].SetBounds(90, 12 + 28 * i, 220, 20);
-                Controls.Add(cuadros[i]);
-            }
+            Disposicion.Columna(this, etiquetas, cuadros, 12, 90, 220, 28);
             btnGuardar = new Button { Text = "Guardar", Location = new System.Drawing.Point(154, 128) };
             var btnCancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(235, 128) };
             btnGuardar.Click += btnGuardar_Click;

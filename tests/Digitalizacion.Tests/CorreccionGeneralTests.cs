@@ -11,14 +11,6 @@ namespace Digitalizacion.Tests
     /// <summary>frmcorreccionGeneral y ctrlCorreccionIndizacion sobre un lote indizado.</summary>
     public class CorreccionGeneralTests
     {
-        private static frmcorreccionGeneral Abrir()
-        {
-            var formulario = new frmcorreccionGeneral();
-            formulario.Show();
-            Application.DoEvents();
-            return formulario;
-        }
-
         private static int[] Muestra(Lote lote)
         {
             return lote.Paginas().Select("aleatorio = 1").Select(r => System.Convert.ToInt32(r["pagina"])).ToArray();
@@ -64,7 +56,7 @@ namespace Digitalizacion.Tests
                     f.Close();
                 }
                 Digitalización.My.MySettings.Default.PorcentajeTolerancia = 250;
-                using (var f = Abrir())
+                using (var f = Entorno.Abrir<frmcorreccionGeneral>())
                 {
                     Assert.Equal(muestra, Muestra(lote));
                     Assert.Equal(0, Entorno.Campo<int>(f, "tolerancia"));
@@ -80,7 +72,7 @@ namespace Digitalizacion.Tests
         public void avanzar_guarda_los_cambios_con_su_registro_retroceder_vuelve_y_avisa_de_lo_que_falta()
         {
             var lote = LoteEnRevision();
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmcorreccionGeneral>())
             using (var dialogos = new Dialogos())
             {
                 var panel = f.CtrlIndizacionEpidemiologia1;
@@ -114,7 +106,7 @@ namespace Digitalizacion.Tests
         {
             var lote = LoteEnRevision();
             lote.Asignar("fechaTermino = NULL", 1);
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmcorreccionGeneral>())
             using (var dialogos = new Dialogos())
             {
                 Assert.Equal("  /  /", f.CtrlIndizacionEpidemiologia1.mtxtfechaTerminio.Text);
@@ -130,7 +122,7 @@ namespace Digitalizacion.Tests
         {
             var lote = Entorno.NuevoLote(6);
             Entorno.Ejecutar("UPDATE documentos SET indizado = 1, numicu = 11, codserviciopaed = 'S1', fechainicio = '2024-03-12', fechaTermino = '2024-03-20', tipodocumento = 3 WHERE idlote = " + lote.Id);
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmcorreccionGeneral>())
             using (var dialogos = new Dialogos())
             {
                 int[] muestra = Muestra(lote);
@@ -152,7 +144,7 @@ namespace Digitalizacion.Tests
             var lote = LoteEnRevision();
             using (var dialogos = new Dialogos())
             {
-                var f = Abrir();
+                var f = Entorno.Abrir<frmcorreccionGeneral>();
                 Entorno.Clic(f.CtrlBotonGrande1);
                 Assert.Equal("Para cerrar el lote debe de indizar todos los documentos", dialogos.Mensajes.Single());
                 Entorno.Ejecutar("UPDATE documentos SET corregidoDRASARIX = 1 WHERE idlote = " + lote.Id);
@@ -167,10 +159,8 @@ namespace Digitalizacion.Tests
         public void el_rectangulo_se_ve_en_la_lupa_y_al_cerrar_se_guarda_la_sesion()
         {
             var lote = LoteEnRevision();
-            var f = Abrir();
-            Entorno.Raton(f.IMGeditPrincipal, "OnMouseDown", MouseButtons.Left, 60, 90);
-            Entorno.Raton(f.IMGeditPrincipal, "OnMouseMove", MouseButtons.Left, 360, 240);
-            Entorno.Raton(f.IMGeditPrincipal, "OnMouseUp", MouseButtons.Left, 360, 240);
+            var f = Entorno.Abrir<frmcorreccionGeneral>();
+            Entorno.Arrastrar(f.IMGeditPrincipal, 60, 90, 360, 240);
             Assert.True(f.ImgEditLupa.Zoom > 10);
             Assert.Equal(new System.Drawing.PointF(200, 300), f.ImgEditLupa.Origen);
             f.Close();

@@ -15,14 +15,6 @@ namespace Digitalizacion.Tests
     /// <summary>frmCorreccion sobre un lote con incidencias marcadas en la verificacion.</summary>
     public class CorreccionTests
     {
-        private static frmCorreccion Abrir()
-        {
-            var formulario = new frmCorreccion();
-            formulario.Show();
-            Application.DoEvents();
-            return formulario;
-        }
-
         /// <summary>Un lote de seis paginas con incidencia pendiente en las paginas 3 y 5.</summary>
         private static Lote LoteConIncidencias()
         {
@@ -66,7 +58,7 @@ namespace Digitalizacion.Tests
         {
             var lote = LoteConIncidencias();
             lote.Incidencia(6, 9);
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             {
                 var pasos = new (Keys tecla, int pagina)[] { (Keys.Down, 5), (Keys.Down, 6), (Keys.Down, 6), (Keys.Up, 5), (Keys.Home, 3), (Keys.End, 6), (Keys.PageUp, 3), (Keys.PageDown, 6) };
                 foreach (var paso in pasos)
@@ -90,7 +82,7 @@ namespace Digitalizacion.Tests
         public void intro_alterna_corregida_num0_corrige_la_incidencia_y_otra_tecla_la_marca()
         {
             var lote = LoteConIncidencias();
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.Return);
                 Assert.Equal(1, Valor(lote, 3, "CorregidoDigi"));
@@ -109,7 +101,7 @@ namespace Digitalizacion.Tests
         public void suprimir_num4_y_eliminar_marcan_la_pagina_eliminada()
         {
             var lote = LoteConIncidencias();
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.Delete);
                 Assert.Equal(1, Valor(lote, 3, "eliminada"));
@@ -128,7 +120,7 @@ namespace Digitalizacion.Tests
             var lote = LoteConIncidencias();
             string nueva = Path.Combine(Entorno.Carpeta, "NUEVA" + lote.Id + ".tif");
             Entorno.GuardarImagen(nueva, "Nueva", null);
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             using (var dialogos = new Dialogos())
             {
                 dialogos.Luego(d =>
@@ -156,7 +148,7 @@ namespace Digitalizacion.Tests
             var lote = LoteConIncidencias();
             long tamañoOriginal = new FileInfo(lote.Imagen(3)).Length;
             long tamañoQuinta = new FileInfo(lote.Imagen(5)).Length;
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             using (var dialogos = new Dialogos())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.S);
@@ -214,7 +206,7 @@ namespace Digitalizacion.Tests
             GuardarConMarco(lote.Imagen(3));
             foreach (string programa in new[] { "rotar.exe", "nconvert.exe" })
                 Process.Start("ln", "-sf " + Entorno.RutaRaiz("stubs", "herramientas", programa) + " " + Path.Combine(Application.StartupPath, programa)).WaitForExit();
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             {
                 var retoque = Entorno.CerrarAlAbrirse("IMG00003.tif");
                 Entorno.Pulsar(f.grdDocumentos, Keys.E);
@@ -236,7 +228,7 @@ namespace Digitalizacion.Tests
         public void mas_y_menos_giran_y_registran_el_giro_asterisco_amplia_y_el_raton_hace_zoom()
         {
             var lote = LoteConIncidencias();
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             using (var dialogos = new Dialogos())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.Add);
@@ -252,9 +244,7 @@ namespace Digitalizacion.Tests
                 Assert.Equal(new Size(827, 1169), ampliada);
 
                 float ajustado = f.PictureBox1.Zoom;
-                Entorno.Raton(f.PictureBox1, "OnMouseDown", MouseButtons.Left, 20, 20);
-                Entorno.Raton(f.PictureBox1, "OnMouseMove", MouseButtons.Left, 120, 100);
-                Entorno.Raton(f.PictureBox1, "OnMouseUp", MouseButtons.Left, 120, 100);
+                Entorno.Arrastrar(f.PictureBox1, 20, 20, 120, 100);
                 Assert.True(f.PictureBox1.Zoom > 3 * ajustado);
                 Entorno.Raton(f.PictureBox1, "OnMouseUp", MouseButtons.Right, 50, 50);
                 Assert.Equal(ajustado, f.PictureBox1.Zoom);
@@ -267,7 +257,7 @@ namespace Digitalizacion.Tests
             var lote = LoteConIncidencias();
             string copia = Path.Combine(Entorno.Carpeta, "descargas", "IMG00003.tif");
             File.Delete(copia);
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             using (var dialogos = new Dialogos { RespuestaMensajes = DialogResult.Yes })
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.C);
@@ -299,7 +289,7 @@ namespace Digitalizacion.Tests
             var lote = LoteConIncidencias();
             lote.Asignar("NomArchivoTIF = 'IMG00005.tif'", 3);
             lote.Asignar("NomArchivoTIF = 'IMG00006.tif'", 5);
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             using (var dialogos = new Dialogos())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.NumPad5);
@@ -337,7 +327,7 @@ namespace Digitalizacion.Tests
             int historia = 90000 + lote.Id;
             Entorno.Ejecutar("INSERT INTO FIP (Hospital, NumHistoria, Nombre, Apellido1, Apellido2, SIP) VALUES ('H09', @historia, 'Ana', 'Gil', 'Ruiz', '00000023T')", new SqlParameter("@historia", historia));
             lote.Asignar("NumHistoria = " + historia, 3);
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             using (var dialogos = new Dialogos())
             {
                 string leido = null;
@@ -359,7 +349,7 @@ namespace Digitalizacion.Tests
         public void modificar_escribe_el_numero_de_historia_en_la_pagina_actual_y_m_rango_en_un_rango()
         {
             var lote = LoteConIncidencias();
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmCorreccion>())
             using (var dialogos = new Dialogos())
             {
                 f.txtNHC.Text = "4004";
@@ -388,7 +378,7 @@ namespace Digitalizacion.Tests
             var lote = LoteConIncidencias();
             using (var dialogos = new Dialogos())
             {
-                var f = Abrir();
+                var f = Entorno.Abrir<frmCorreccion>();
                 f.Tipo1.Checked = false;
                 Entorno.Clic(f.CtrlBotonGrande1);
                 Assert.Equal("Has de establecer el tipo de lote", dialogos.Mensajes.Last());

@@ -180,6 +180,23 @@ namespace Digitalizacion.Tests
             return mdi.MdiChildren.OfType<T>().Last();
         }
 
+        /// <summary>Abre un formulario de un paso sobre el lote actual, como lo abre el programa.</summary>
+        public static T Abrir<T>() where T : Form, new()
+        {
+            var formulario = new T();
+            formulario.Show();
+            Application.DoEvents();
+            return formulario;
+        }
+
+        /// <summary>Arrastra con el boton izquierdo sobre el control, de un punto a otro.</summary>
+        public static void Arrastrar(Control control, int x1, int y1, int x2, int y2)
+        {
+            Raton(control, "OnMouseDown", MouseButtons.Left, x1, y1);
+            Raton(control, "OnMouseMove", MouseButtons.Left, x2, y2);
+            Raton(control, "OnMouseUp", MouseButtons.Left, x2, y2);
+        }
+
         /// <summary>El clic de uno de los botones de la libreria (lanza eClick).</summary>
         public static void Clic(Control boton)
         {

@@ -19,14 +19,6 @@ namespace Digitalizacion.Tests
             return lote;
         }
 
-        private static frmIndizacionGeneral Abrir()
-        {
-            var formulario = new frmIndizacionGeneral();
-            formulario.Show();
-            Application.DoEvents();
-            return formulario;
-        }
-
         private static int[] Listadas(frmIndizacionGeneral f)
         {
             return f.ListView1.Items.Cast<ListViewItem>().Select(i => int.Parse(i.SubItems["pagina"].Text)).ToArray();
@@ -72,7 +64,7 @@ namespace Digitalizacion.Tests
                 Digitalización.My.MySettings.Default.separadorCaratula = false;
                 lote.Asignar("indizado = 1", 1);
                 lote.Asignar("indizado = 1", 2);
-                using (var f = Abrir())
+                using (var f = Entorno.Abrir<frmIndizacionGeneral>())
                 {
                     Assert.Equal(new[] { 1, 5 }, Listadas(f));
                     Assert.Equal(0, Entorno.Valor("SELECT count(*) FROM documentos WHERE vinculada = 1 AND idlote = " + lote.Id));
@@ -90,7 +82,7 @@ namespace Digitalizacion.Tests
         {
             var lote = LoteConCaratulas();
             string dni = Paciente(lote);
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmIndizacionGeneral>())
             using (var dialogos = new Dialogos())
             {
                 var panel = f.CtrlIndizacionEpidemiologia;
@@ -119,7 +111,7 @@ namespace Digitalizacion.Tests
             var lote = LoteConCaratulas();
             string numero = (30000000 + lote.Id).ToString();
             string dni = numero + modGeneral.CalculaLetraNIF(numero);
-            using (var f = Abrir())
+            using (var f = Entorno.Abrir<frmIndizacionGeneral>())
             using (var dialogos = new Dialogos())
             {
                 var panel = f.CtrlIndizacionEpidemiologia;
@@ -158,7 +150,7 @@ namespace Digitalizacion.Tests
             var lote = LoteConCaratulas();
             using (var dialogos = new Dialogos())
             {
-                var f = Abrir();
+                var f = Entorno.Abrir<frmIndizacionGeneral>();
                 Entorno.Clic(f.CtrlBotonGrande1);
                 Entorno.Ejecutar("UPDATE documentos SET indizado = 1 WHERE idlote = " + lote.Id);
                 Entorno.Clic(f.CtrlBotonGrande1);
@@ -180,10 +172,8 @@ namespace Digitalizacion.Tests
         public void el_rectangulo_se_ve_en_la_lupa_el_boton_abre_el_visor_y_al_cerrar_se_guarda_la_sesion()
         {
             var lote = LoteConCaratulas();
-            var f = Abrir();
-            Entorno.Raton(f.IMGeditPrincipal, "OnMouseDown", MouseButtons.Left, 60, 90);
-            Entorno.Raton(f.IMGeditPrincipal, "OnMouseMove", MouseButtons.Left, 360, 240);
-            Entorno.Raton(f.IMGeditPrincipal, "OnMouseUp", MouseButtons.Left, 360, 240);
+            var f = Entorno.Abrir<frmIndizacionGeneral>();
+            Entorno.Arrastrar(f.IMGeditPrincipal, 60, 90, 360, 240);
             Assert.True(f.ImgEditLupa.Zoom > 10);
             Assert.Equal(new System.Drawing.PointF(200, 300), f.ImgEditLupa.Origen);
 

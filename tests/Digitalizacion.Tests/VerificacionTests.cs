@@ -13,14 +13,6 @@ namespace Digitalizacion.Tests
     public class VerificacionTests
     {
 
-        private static frmVerificacion Abrir(Lote lote)
-        {
-            var formulario = new frmVerificacion();
-            formulario.Show();
-            Application.DoEvents();
-            return formulario;
-        }
-
         private static int PaginaActual(frmVerificacion f)
         {
             return System.Convert.ToInt32(f.grdDocumentos.CurrentRow.Cells["pagina"].Value);
@@ -56,7 +48,7 @@ namespace Digitalizacion.Tests
         public void moverse_con_teclas_botones_y_clic_lleva_la_imagen_a_la_pagina()
         {
             var lote = Entorno.NuevoLote(25);
-            using (var f = Abrir(lote))
+            using (var f = Entorno.Abrir<frmVerificacion>())
             {
                 var pasos = new (Keys tecla, int pagina)[] { (Keys.Down, 2), (Keys.Up, 1), (Keys.PageDown, 21), (Keys.PageDown, 25), (Keys.PageUp, 5), (Keys.PageUp, 1), (Keys.End, 25), (Keys.Home, 1) };
                 foreach (var paso in pasos)
@@ -80,7 +72,7 @@ namespace Digitalizacion.Tests
         public void las_teclas_de_incidencia_marcan_la_pagina_y_num0_la_quita()
         {
             var lote = Entorno.NuevoLote(2);
-            using (var f = Abrir(lote))
+            using (var f = Entorno.Abrir<frmVerificacion>())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.NumPad1);
                 Assert.Equal(1, System.Convert.ToInt32(lote.Pagina(1)["Incidencia"]));
@@ -99,7 +91,7 @@ namespace Digitalizacion.Tests
         public void num4_elimina_la_pagina_y_b_pone_y_quita_la_caratula()
         {
             var lote = Entorno.NuevoLote(2);
-            using (var f = Abrir(lote))
+            using (var f = Entorno.Abrir<frmVerificacion>())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.Down);
                 Entorno.Pulsar(f.grdDocumentos, Keys.NumPad4);
@@ -116,7 +108,7 @@ namespace Digitalizacion.Tests
         public void mas_y_menos_giran_la_imagen_en_disco_y_la_siguiente_tecla_cuenta_el_giro()
         {
             var lote = Entorno.NuevoLote(2);
-            using (var f = Abrir(lote))
+            using (var f = Entorno.Abrir<frmVerificacion>())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.Add);
                 Assert.Equal(new Size(1169, 827), Entorno.TamañoImagen(lote.Imagen(1)));
@@ -136,7 +128,7 @@ namespace Digitalizacion.Tests
         public void dividir_muestra_la_pagina_en_frmZoom()
         {
             var lote = Entorno.NuevoLote(1);
-            using (var f = Abrir(lote))
+            using (var f = Entorno.Abrir<frmVerificacion>())
             using (var dialogos = new Dialogos())
             {
                 Size? mostrada = null;
@@ -154,7 +146,7 @@ namespace Digitalizacion.Tests
         public void modificar_y_modificar_rango_escriben_el_numero_de_historia()
         {
             var lote = Entorno.NuevoLote(5);
-            using (var f = Abrir(lote))
+            using (var f = Entorno.Abrir<frmVerificacion>())
             using (var dialogos = new Dialogos())
             {
                 Entorno.Pulsar(f.grdDocumentos, Keys.Down);
@@ -180,7 +172,7 @@ namespace Digitalizacion.Tests
         {
             var lote = Entorno.NuevoLote(2);
             Entorno.GuardarImagen(lote.Imagen(1), "Carátula", "7007");
-            using (var f = Abrir(lote))
+            using (var f = Entorno.Abrir<frmVerificacion>())
             using (var dialogos = new Dialogos())
             {
                 Entorno.Clic(f.CtrlForzarLectura);
@@ -207,7 +199,7 @@ namespace Digitalizacion.Tests
                 using (var flujo = new FileStream(lote.Imagen(1), FileMode.Create))
                     imagen.Save(flujo, System.Drawing.Imaging.ImageFormat.Tiff);
             }
-            using (var f = Abrir(lote))
+            using (var f = Entorno.Abrir<frmVerificacion>())
             {
                 Entorno.Clic(f.CtrlRecorte);
                 Assert.Equal(new Size(700, 1000), Entorno.TamañoImagen(lote.Imagen(1)));
@@ -221,7 +213,7 @@ namespace Digitalizacion.Tests
             var lote = Entorno.NuevoLote(1);
             using (var dialogos = new Dialogos())
             {
-                var f = Abrir(lote);
+                var f = Entorno.Abrir<frmVerificacion>();
                 f.Tipo2.Checked = true;
                 Entorno.Clic(f.CtrlBotonGrande1);
                 DataRow fila = Entorno.Consultar("SELECT * FROM lotes WHERE idlote = " + lote.Id).Rows[0];
