@@ -5,6 +5,23 @@ namespace Digitalización
 {
     internal static class Disposicion
     {
+        /// <summary>
+        /// Aspecto comun de los dialogos: el boton de aceptar y uno de Cancelar abajo a la derecha,
+        /// tamaño fijo, centrado sobre el formulario que lo abre.
+        /// </summary>
+        internal static void Dialogo(Form dialogo, Button aceptar, int ancho, int alto, string titulo)
+        {
+            aceptar.Location = new Point(ancho - 168, alto - 35);
+            var cancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel, Location = new Point(ancho - 87, alto - 35) };
+            dialogo.Controls.Add(aceptar);
+            dialogo.Controls.Add(cancelar);
+            dialogo.CancelButton = cancelar;
+            dialogo.ClientSize = new Size(ancho, alto);
+            dialogo.FormBorderStyle = FormBorderStyle.FixedDialog;
+            dialogo.StartPosition = FormStartPosition.CenterParent;
+            dialogo.Text = titulo;
+        }
+
         /// <summary>Pone en columna, desde arriba, cada etiqueta con su cuadro de datos.</summary>
         internal static void Columna(Control contenedor, string[] etiquetas, Control[] cuadros, int arriba, int izquierdaCuadros, int ancho, int paso)
         {

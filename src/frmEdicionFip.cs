@@ -40,16 +40,9 @@ namespace Digitalización
             string[] etiquetas = { "Nombre", "Apellido 1", "Apellido 2", "SIP" };
             TextBox[] cuadros = { txtNombre, txtApellido1, txtApellido2, txtSIP };
             Disposicion.Columna(this, etiquetas, cuadros, 12, 90, 220, 28);
-            btnGuardar = new Button { Text = "Guardar", Location = new System.Drawing.Point(154, 128) };
-            var btnCancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(235, 128) };
+            btnGuardar = new Button { Text = "Guardar" };
             btnGuardar.Click += btnGuardar_Click;
-            Controls.Add(btnGuardar);
-            Controls.Add(btnCancelar);
-            CancelButton = btnCancelar;
-            ClientSize = new System.Drawing.Size(322, 163);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            Text = "FIP - Hospital " + hospital + " NHC " + nhc;
+            Disposicion.Dialogo(this, btnGuardar, 322, 163, "FIP - Hospital " + hospital + " NHC " + nhc);
         }
 
         private void btnGuardar_Click(object sender, EventArgs e)

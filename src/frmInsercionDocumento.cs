@@ -27,17 +27,12 @@ namespace Digitalización
             this.tipo = tipo;
             txtImagen = new TextBox { Location = new System.Drawing.Point(12, 12), Width = 330 };
             var btnExaminar = new Button { Text = "Examinar...", Location = new System.Drawing.Point(348, 10) };
-            btnAceptar = new Button { Text = "Aceptar", Location = new System.Drawing.Point(267, 44) };
-            var btnCancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(348, 44) };
+            btnAceptar = new Button { Text = "Aceptar" };
             btnExaminar.Click += btnExaminar_Click;
             btnAceptar.Click += btnAceptar_Click;
-            Controls.AddRange(new Control[] { txtImagen, btnExaminar, btnAceptar, btnCancelar });
+            Controls.AddRange(new Control[] { txtImagen, btnExaminar });
+            Disposicion.Dialogo(this, btnAceptar, 435, 79, "Insertar " + tipo + " detrás de la página " + formulario.grdDocumentos.CurrentRow.Cells["pagina"].Value);
             AcceptButton = btnAceptar;
-            CancelButton = btnCancelar;
-            ClientSize = new System.Drawing.Size(435, 79);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            Text = "Insertar " + tipo + " detrás de la página " + formulario.grdDocumentos.CurrentRow.Cells["pagina"].Value;
         }
 
         private void btnExaminar_Click(object sender, EventArgs e)

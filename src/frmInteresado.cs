@@ -25,17 +25,10 @@ namespace Digitalización
             string[] etiquetas = { "DNI", "Nombre", "Apellido 1", "Apellido 2" };
             TextBox[] cuadros = { txtExpediente, txtNombre, txtApellido1, txtApellido2 };
             Disposicion.Columna(this, etiquetas, cuadros, 12, 90, 220, 28);
-            btnAceptar = new Button { Text = "Aceptar", Location = new System.Drawing.Point(154, 128) };
-            var btnCancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(235, 128) };
+            btnAceptar = new Button { Text = "Aceptar" };
             btnAceptar.Click += btnAceptar_Click;
-            Controls.Add(btnAceptar);
-            Controls.Add(btnCancelar);
+            Disposicion.Dialogo(this, btnAceptar, 322, 163, "Nuevo interesado");
             AcceptButton = btnAceptar;
-            CancelButton = btnCancelar;
-            ClientSize = new System.Drawing.Size(322, 163);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            Text = "Nuevo interesado";
         }
 
         private void btnAceptar_Click(object sender, EventArgs e)

@@ -17,18 +17,13 @@ namespace Digitalización
         {
             this.pagina = pagina;
             this.idlote = idlote;
-            txtNumHistoria = new TextBox { Location = new System.Drawing.Point(130, 12) };
-            txtPaginaFinal = new TextBox { Location = new System.Drawing.Point(130, 40) };
-            btnAceptar = new Button { Text = "Aceptar", Location = new System.Drawing.Point(55, 74) };
-            var btnCancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(136, 74) };
+            txtNumHistoria = new TextBox();
+            txtPaginaFinal = new TextBox();
+            Disposicion.Columna(this, new[] { "NHC", "Hasta la página" }, new Control[] { txtNumHistoria, txtPaginaFinal }, 12, 130, 100, 28);
+            btnAceptar = new Button { Text = "Aceptar" };
             btnAceptar.Click += btnAceptar_Click;
-            Controls.AddRange(new Control[] { new Label { Text = "NHC", Location = new System.Drawing.Point(12, 15) }, txtNumHistoria, new Label { Text = "Hasta la página", Location = new System.Drawing.Point(12, 43) }, txtPaginaFinal, btnAceptar, btnCancelar });
+            Disposicion.Dialogo(this, btnAceptar, 250, 110, "Modificar rango desde la página " + pagina);
             AcceptButton = btnAceptar;
-            CancelButton = btnCancelar;
-            ClientSize = new System.Drawing.Size(250, 110);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            Text = "Modificar rango desde la página " + pagina;
         }
 
         private void btnAceptar_Click(object sender, EventArgs e)

@@ -15,7 +15,6 @@ namespace Digitalización
         internal ComboBox cmbProyectos;
         internal DataGridView grdLotes;
         internal Button btnAceptar;
-        internal Button btnCancelar;
 
         public frmSeleccionProyecto()
         {
@@ -28,20 +27,15 @@ namespace Digitalización
         {
             cmbProyectos = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new System.Drawing.Point(12, 12), Width = 460 };
             grdLotes = new DataGridView { Location = new System.Drawing.Point(12, 44), Size = new System.Drawing.Size(460, 260), ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, MultiSelect = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
-            btnAceptar = new Button { Text = "Aceptar", Location = new System.Drawing.Point(316, 314) };
-            btnCancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(397, 314) };
+            btnAceptar = new Button { Text = "Aceptar" };
             cmbProyectos.SelectedIndexChanged += cmbProyectos_SelectedIndexChanged;
             grdLotes.CellDoubleClick += (s, e) => btnAceptar.PerformClick();
             btnAceptar.Click += btnAceptar_Click;
-            Controls.AddRange(new Control[] { cmbProyectos, grdLotes, btnAceptar, btnCancelar });
+            Controls.AddRange(new Control[] { cmbProyectos, grdLotes });
+            Disposicion.Dialogo(this, btnAceptar, 484, 349, "Seleccione proyecto y lote");
             AcceptButton = btnAceptar;
-            CancelButton = btnCancelar;
-            ClientSize = new System.Drawing.Size(484, 349);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;
             MinimizeBox = false;
-            Text = "Seleccione proyecto y lote";
         }
 
         private DataRowView proyecto
