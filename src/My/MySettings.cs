@@ -3,7 +3,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace Digitalización.My
 {
-    /// <summary>Configuracion de la aplicacion (app.config, seccion userSettings).</summary>
+    /// <summary>Configuracion de la aplicacion (app.config, seccion applicationSettings).</summary>
     internal sealed class MySettings : ApplicationSettingsBase
     {
         private static readonly MySettings defaultInstance = (MySettings)Synchronized(new MySettings());
@@ -14,7 +14,7 @@ namespace Digitalización.My
         }
 
         /// <summary>Base de datos general; cada proyecto usa la misma con su propio catalogo.</summary>
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("Data Source=127.0.0.1,14330;Initial Catalog=General;User ID=digitalizacion;Password=digitalizacion")]
         public string cadenaConexion
         {
@@ -22,7 +22,7 @@ namespace Digitalización.My
             set { this["cadenaConexion"] = value; }
         }
 
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("./descargas")]
         public string RutaDescargaImagenes
         {
@@ -30,7 +30,7 @@ namespace Digitalización.My
             set { this["RutaDescargaImagenes"] = value; }
         }
 
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("./herramientas/retoque")]
         public string RutaEjecutableRetoque
         {
@@ -38,7 +38,7 @@ namespace Digitalización.My
             set { this["RutaEjecutableRetoque"] = value; }
         }
 
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("./herramientas/escaner")]
         public string rutaAplicacionEscaner
         {
@@ -46,7 +46,7 @@ namespace Digitalización.My
             set { this["rutaAplicacionEscaner"] = value; }
         }
 
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("True")]
         public bool separadorCaratula
         {
@@ -55,7 +55,7 @@ namespace Digitalización.My
         }
 
         /// <summary>Nivel de calidad de la norma ISO 2859: 400, 250, 100 o 65.</summary>
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("250")]
         public int PorcentajeTolerancia
         {
