@@ -239,7 +239,7 @@ namespace Digitalizacion.Tests
                 Assert.Equal(1, Valor(lote, 3, "CorregidoDigi"));
 
                 Size? ampliada = null;
-                dialogos.Luego(zoom => { ampliada = ((frmZoom)zoom).picImagen.Image.Size; zoom.Close(); });
+                dialogos.Luego(zoom => { ampliada = ((frmZoom)zoom).pnlImagen.AutoScrollMinSize; zoom.Close(); });
                 Entorno.Pulsar(f.grdDocumentos, Keys.Multiply);
                 Assert.Equal(new Size(827, 1169), ampliada);
 

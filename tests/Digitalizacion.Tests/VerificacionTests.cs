@@ -132,13 +132,23 @@ namespace Digitalizacion.Tests
             using (var dialogos = new Dialogos())
             {
                 Size? mostrada = null;
+                bool pintada = false;
                 dialogos.Luego(zoom =>
                 {
-                    mostrada = ((frmZoom)zoom).picImagen.Image.Size;
+                    var panel = ((frmZoom)zoom).pnlImagen;
+                    mostrada = panel.AutoScrollMinSize;
+                    using (var lienzo = new Bitmap(panel.ClientSize.Width, panel.ClientSize.Height))
+                    {
+                        panel.DrawToBitmap(lienzo, new Rectangle(Point.Empty, lienzo.Size));
+                        for (int x = 80; x < 300 && !pintada; x++)
+                            for (int y = 120; y < 200 && !pintada; y++)
+                                pintada = lienzo.GetPixel(x, y).GetBrightness() < 0.5f;
+                    }
                     zoom.Close();
                 });
                 Entorno.Pulsar(f.grdDocumentos, Keys.Divide);
                 Assert.Equal(new Size(827, 1169), mostrada);
+                Assert.True(pintada);
             }
         }
 
