@@ -60,6 +60,8 @@ namespace Digitalización
 			connLocal.Open();
 			object oLote = cmdLocal.ExecuteScalar();
 			connLocal.Close();
+			// Mono's ObjTst throws on DBNull; as Nothing, NULL compares as on .NET Framework.
+			if (oLote is DBNull) oLote = null;
 
 			// ObjTst uses a case-sensitive text compare. "Diario" selects Tipo2, and any other
 			// value, including NULL or unknown text, falls through to Tipo1 (Historias).

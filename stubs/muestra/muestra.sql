@@ -1,7 +1,7 @@
 -- Muestra para el arranque: un lote de ocho paginas (dos documentos con su caratula), los tipos
 -- de incidencia DIGI con su tecla (codigoAscii = valor de Keys) y dos pacientes en FIP.
 -- El proyecto (base general) lo escribe preparar.sh con las carpetas de esta maquina.
-INSERT INTO lotes (idlote, nombreCompleto, estado, DAT, grises) VALUES (1, 'LOTE0001', 'Escaneado', 'Historias', 0)
+INSERT INTO lotes (idlote, nombreCompleto, estado, grises) VALUES (1, 'LOTE0001', 'Escaneado', 0)
 GO
 INSERT INTO documentos (idlote, pagina, NomArchivoTIF, NumHistoria, BarCodeDet) VALUES
  (1, 1, 'IMG00001.tif', 1001, 1), (1, 2, 'IMG00002.tif', 1001, NULL), (1, 3, 'IMG00003.tif', 1001, NULL), (1, 4, 'IMG00004.tif', 1001, NULL),

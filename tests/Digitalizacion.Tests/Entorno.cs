@@ -88,7 +88,7 @@ namespace Digitalizacion.Tests
         }
 
         /// <summary>
-        /// Un lote nuevo de <paramref name="paginas"/> paginas IMG0000n.tif con historia 1001,
+        /// Un lote nuevo, aun sin tipo (DAT), de <paramref name="paginas"/> paginas IMG0000n.tif con historia 1001,
         /// copiadas tambien a su carpeta de importacion, y lo deja como lote actual.
         /// </summary>
         public static Lote NuevoLote(int paginas)
@@ -96,7 +96,7 @@ namespace Digitalizacion.Tests
             var lote = new Lote(Valor("SELECT isnull(max(idlote), 0) + 1 FROM lotes"));
             Directory.CreateDirectory(lote.Carpeta);
             Directory.CreateDirectory(lote.CarpetaImportacion);
-            Ejecutar("INSERT INTO lotes (idlote, nombreCompleto, estado, DAT, grises) VALUES (@idlote, @nombre, 'Escaneado', 'Historias', 0)", new SqlParameter("@idlote", lote.Id), new SqlParameter("@nombre", lote.Nombre));
+            Ejecutar("INSERT INTO lotes (idlote, nombreCompleto, estado, grises) VALUES (@idlote, @nombre, 'Escaneado', 0)", new SqlParameter("@idlote", lote.Id), new SqlParameter("@nombre", lote.Nombre));
             for (int pagina = 1; pagina <= paginas; pagina++)
             {
                 string nombre = "IMG" + pagina.ToString("D5") + ".tif";
