@@ -625,11 +625,13 @@ namespace Digitalización
                     indice = tablaDoc.Rows.Count;
                     numDoc = Conversions.ToInteger(operacionesCorreccionDRASARIX.clsOperacionesCorreccionIndizacion.obtenerDocumentos(indice));
                     tolerancia = Conversions.ToInteger(operacionesCorreccionDRASARIX.clsOperacionesCorreccionIndizacion.obtenerTolerancia(indice));
-                    for (int i = 0; i <= numDoc - 1; i++)
+                    for (int i = 0; i <= Math.Min(numDoc, tablaDoc.Rows.Count) - 1; i++)
                     {
-                        indice = aleatorio.Next(i, tablaDoc.Rows.Count - 1);
+                        indice = aleatorio.Next(i, tablaDoc.Rows.Count);
                         Debug.Print(indice.ToString());
                         LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ejecutarSQLDirecta("update documentos set aleatorio = 1 where idlote =" + frmContenedorMDI.oLote._idlote + " and pagina = " + tablaDoc.Rows[indice]["pagina"], frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto);
+                        // la pagina elegida deja su sitio a la i-esima, que aun puede salir
+                        tablaDoc.Rows[indice]["pagina"] = tablaDoc.Rows[i]["pagina"];
                     }
                 }
                 else
@@ -718,8 +720,8 @@ namespace Digitalización
                 incidencia.Width = 0;
                 Indizado.Text = "Indizado";
                 Indizado.Width = 0;
-                Indizado.Text = "Eliminada";
-                Indizado.Width = 0;
+                Eliminada.Text = "Eliminada";
+                Eliminada.Width = 0;
 
                 nombre.Text = "nombre";
                 nombre.Width = 100;
@@ -862,7 +864,8 @@ namespace Digitalización
                 DataTable tabla;
                 string sql = "SELECT dc.idlote as id_lote,dc.pagina,dc.NumHistoria as NHC,(select TOP 1 NOMBRE from fip where numhistoria=dc.numhistoria) as nombre,(select TOP 1 APELLIDO1 from fip where numhistoria=dc.numhistoria) as APELLIDO1,(select TOP 1 APELLIDO2 from fip where numhistoria=dc.numhistoria) as APELLIDO2,dc.NomArchivoTIF as NomArchivo, isnull(dc.girado,'0') girado,dc.VerificadoDigi,isnull(dc.Incidencia ,'0') Incidencia,isnull(dc.CorregidoDigi ,'0') Corregida,dc.iddocumento as ID,isnull(dc.BarcodeDet,0) BarcodeDet, isnull(dc.CorregidoDigi ,'0') CorregidoDigi, ti.idincidencia as codigo,Isnull(ti.idincidencia,'0') as ID_incidencia from DOCUMENTOS dc LEFT OUTER JOIN DOCUMENTOSINCIDENCIAS di ON dc.IdDocumento = di.IdDocumento LEFT OUTER JOIN TIPOSINCIDENCIAS ti ON di.IdIncidencia = ti.IdIncidencia AND ti.tipo = 'DIGI' WHERE     (dc.idlote = " + frmContenedorMDI.oLote._idlote + ") ORDER BY dc.pagina asc ";
                 tabla = LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ejecutarSQLDirecta(sql, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto).Tables[0];
-                this.CtrlIndizacionEpidemiologia1.txtPaciente.Text = tabla.Rows[0][3] + " " + tabla.Rows[0][4] + " " + tabla.Rows[0][5];
+                DataRow actual = tabla.Select("ID = " + ListView1.Items[indice].SubItems[0].Text)[0];
+                this.CtrlIndizacionEpidemiologia1.txtPaciente.Text = actual[3] + " " + actual[4] + " " + actual[5];
                 if (guardarRegistro())
                 {
                     this.indice += 1;
@@ -939,7 +942,7 @@ namespace Digitalización
             try
             {
                 string SQL;
-                if (ListView1.Items[indice].SubItems["Eliminada"].Text == "True")
+                if (ListView1.Items[indice].SubItems["Eliminada"].Text == "1")
                 {
                     SQL = "UPDATE documentos SET  corregidoDRASARIX = 1 where iddocumento='" + ListView1.Items[indice].SubItems[0].Text + "'";
                     Debug.Print(SQL);
@@ -1090,19 +1093,19 @@ namespace Digitalización
 
             if (CtrlIndizacionEpidemiologia1.txtNumicu.Text == "")
             {
-                mensaje = " Episodio ";
+                mensaje += " Episodio ";
                 resultado = false;
             }
 
             if (Strings.Trim(Strings.Replace(CtrlIndizacionEpidemiologia1.mtxtFEchainicio.Text, "/", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary)) == "")
             {
-                mensaje = " Fecha documento";
+                mensaje += " Fecha documento";
                 resultado = false;
             }
 
             if (CtrlIndizacionEpidemiologia1.txtNumHistoria.Text == "")
             {
-                mensaje = " Numhistoria ";
+                mensaje += " Numhistoria ";
                 resultado = false;
             }
 

@@ -72,6 +72,9 @@ namespace Digitalizacion.Tests
         public void avanzar_guarda_los_cambios_con_su_registro_retroceder_vuelve_y_avisa_de_lo_que_falta()
         {
             var lote = LoteEnRevision();
+            int historia = 80000 + lote.Id;
+            Entorno.Ejecutar("INSERT INTO FIP (Hospital, NumHistoria, Nombre, Apellido1, Apellido2, SIP) VALUES ('H01', @historia, 'Eva', 'Sol', 'Paz', '')", new SqlParameter("@historia", historia));
+            lote.Asignar("NumHistoria = " + historia, 2);
             using (var f = Entorno.Abrir<frmcorreccionGeneral>())
             using (var dialogos = new Dialogos())
             {
@@ -97,6 +100,11 @@ namespace Digitalizacion.Tests
                 f.cmbRetroceso.PerformClick();
                 Assert.Equal(1, PaginaActual(f));
                 Assert.Equal("1002", panel.txtNumHistoria.Text);
+
+                f.cmbAvance.PerformClick();
+                f.cmbAvance.PerformClick();
+                Assert.Equal(3, PaginaActual(f));
+                Assert.Equal("Eva Sol Paz", panel.txtPaciente.Text);
                 Assert.Single(dialogos.Mensajes);
             }
         }
