@@ -26,8 +26,8 @@ namespace Digitalización
 			// real page loads, so the file must exist before inicializarDatos runs.
 			tmpTemporal = @"C:\temp\tmp.tif";
 			if (!File.Exists(tmpTemporal)) {
-				// Creates a 200x300 white TIFF only when the file is missing. The folder must
-				// already exist, otherwise Save throws inside the constructor.
+				// Creates a 200x300 white TIFF, and its folder, only when the file is missing.
+				Directory.CreateDirectory(Path.GetDirectoryName(tmpTemporal));
 				Bitmap oBMP = new Bitmap(200, 300);
 				Graphics oGFX = Graphics.FromImage(oBMP);
 				oGFX.Clear(Color.White);
@@ -192,8 +192,8 @@ namespace Digitalización
 					btnEliminar.Enabled = true;
 				}
 				else {
-					// With an empty batch, delete is disabled and the viewer is cleared, so no
-					// handler reads CurrentRow from an empty grid.
+					// With an empty batch, delete is disabled and the viewer is cleared; the keys
+					// that read CurrentRow do nothing on an empty grid.
 					btnEliminar.Enabled = false;
 					PictureBox1.ClearDisplay();
 					grdDocumentos.Focus();
@@ -371,6 +371,7 @@ namespace Digitalización
 					fnc_registro_mover();
 					break;
 				case Keys.C:
+					if (grdDocumentos.CurrentRow == null) break;
 					if (!Directory.Exists(Digitalización.My.MySettingsProperty.Settings.RutaDescargaImagenes)) {
 						Interaction.MsgBox("No existe la ruta seleccionada, por favor reconfigurela en la  configuración", MsgBoxStyle.Critical, "Incidencia de aplicación");
 					}
@@ -415,11 +416,13 @@ namespace Digitalización
 					break;
 				case Keys.Delete:
 					// Eliminar registro
+					if (grdDocumentos.CurrentRow == null) break;
 					clsAccesoDatosDocumento.EliminarDocumento(frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["id_lote"].ToString(), dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["pagina"].ToString());
 					fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
 					break;
 				case Keys.S:
 					// Escanear documento
+					if (grdDocumentos.CurrentRow == null) break;
 					bloquearTodo(false);
 
 					strFileName = imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
@@ -458,7 +461,7 @@ namespace Digitalización
 					test = aplicacion_scan;
 					// Runs the scanner program with the current page as its output file, then
 					// waits for it to close.
-					proceso_arrancar(ref test, true, Digitalización.My.MySettingsProperty.Settings.rutaAplicacionEscaner, "/one /scan /convert=" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString());
+					proceso_arrancar(ref test, true, Digitalización.My.MySettingsProperty.Settings.rutaAplicacionEscaner, "/one /scan \"/convert=" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString() + "\"");
 					aplicacion_scan = test;
 
 					fi = new FileInfo(strFileName);
@@ -489,13 +492,15 @@ namespace Digitalización
 					break;
 				case Keys.E:
 					// modificar
+					if (grdDocumentos.CurrentRow == null) break;
 					bloquearTodo(false);
 					test = aplicacion_diseno;
-					proceso_arrancar(ref test, true, Digitalización.My.MySettingsProperty.Settings.RutaEjecutableRetoque, imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString());
+					proceso_arrancar(ref test, true, Digitalización.My.MySettingsProperty.Settings.RutaEjecutableRetoque, "\"" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString() + "\"");
 					aplicacion_diseno = test;
 					break;
 				case Keys.R:
 					//recortar imagen
+					if (grdDocumentos.CurrentRow == null) break;
 					Process process = new Process();
 					string strparams = "0";
 					System.Diagnostics.ProcessStartInfo startInfo = process.StartInfo;
@@ -504,9 +509,8 @@ namespace Digitalización
 					startInfo.RedirectStandardOutput = true;
 					startInfo.WorkingDirectory = Application.StartupPath;
 					startInfo.FileName = Application.StartupPath + @"\rotar.exe";
-					// The image path is passed unquoted, so a path with spaces splits into several
-					// arguments.
-					startInfo.Arguments = " " + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
+					// The image path is quoted, so a path with spaces stays one argument.
+					startInfo.Arguments = " \"" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString() + "\"";
 					startInfo = null;
 					process.Start();
 					process.WaitForExit();
@@ -514,14 +518,15 @@ namespace Digitalización
 					break;
 				case Keys.NumPad0:
 					// Correccion
+					if (grdDocumentos.CurrentRow == null) break;
 					clsAccesoDatosDocumento.CorregirIncidencia(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString(), Digitalización.My.MySettingsProperty.Settings.cadenaConexion, frmContenedorMDI.oProyecto._NombreBaseDatos);
 
 					fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
 					break;
 				case Keys.Multiply:
 					// Ampliar imagen
-					string rutaimg = imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
 					if (grdDocumentos.CurrentRow != null) {
+						string rutaimg = imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
 						if (File.Exists(rutaimg)) {
 							Image im = Image.FromFile(rutaimg.Replace('\\', Path.DirectorySeparatorChar));
 							frmZoom _frm = new frmZoom(ref im);
@@ -532,6 +537,7 @@ namespace Digitalización
 					break;
 				case Keys.NumPad4:
 					// Eliminar registro
+					if (grdDocumentos.CurrentRow == null) break;
 					clsAccesoDatosDocumento.EliminarDocumento(frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["id_lote"].ToString(), dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["pagina"].ToString());
 					fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
 					break;
@@ -587,16 +593,16 @@ namespace Digitalización
 						ProjectData.SetProjectError(sqlError);
 						SqlException _message = sqlError;
 						System.Windows.Forms.MessageBox.Show(_message.Message.ToString());
-						// If the connection failed before BeginTransaction, transaccion is null
-						// and Rollback throws inside the catch.
-						transaccion.Rollback();
+						// If the connection failed before BeginTransaction, there is nothing to
+						// roll back.
+						if (transaccion != null) transaccion.Rollback();
 						ProjectData.ClearProjectError();
 					}
 					catch (Exception ex4) {
 						ProjectData.SetProjectError(ex4);
 						Exception _message = ex4;
 						System.Windows.Forms.MessageBox.Show(_message.Message.ToString());
-						transaccion.Rollback();
+						if (transaccion != null) transaccion.Rollback();
 						System.Windows.Forms.MessageBox.Show("Error al cerrar el lote. " + _message.Message.ToString());
 						ProjectData.ClearProjectError();
 					}
@@ -1073,7 +1079,7 @@ namespace Digitalización
 
 		/// <summary>
 		/// The params value picks the nconvert crop profile "0" to "3". Any other value leaves
-		/// FileName empty, so Start throws and the error only goes to Debug. The returned string is
+		/// FileName empty, so Start throws and the error is shown. The returned string is
 		/// always null.
 		/// </summary>
 		public static string SentenciaRecortarImagen(string nomarchivo, string @params)
@@ -1089,7 +1095,7 @@ namespace Digitalización
 				startInfo.RedirectStandardOutput = true;
 				startInfo.WorkingDirectory = Application.StartupPath;
 				startInfo.FileName = Application.StartupPath + @"\nconvert.exe";
-				startInfo.Arguments = " -overwrite -out tiff -autocrop 40 0 0 0 " + nomarchivo;
+				startInfo.Arguments = " -overwrite -out tiff -autocrop 40 0 0 0 \"" + nomarchivo + "\"";
 				startInfo = null;
 			}
 			else if (Operators.CompareString(@params, "1", false) == 0) {
@@ -1100,7 +1106,7 @@ namespace Digitalización
 				startInfo.RedirectStandardOutput = true;
 				startInfo.WorkingDirectory = Application.StartupPath;
 				startInfo.FileName = Application.StartupPath + @"\nconvert.exe";
-				startInfo.Arguments = " -overwrite -out tiff -autocrop 100 0 0 0 " + nomarchivo;
+				startInfo.Arguments = " -overwrite -out tiff -autocrop 100 0 0 0 \"" + nomarchivo + "\"";
 				startInfo = null;
 			}
 			else if (Operators.CompareString(@params, "2", false) == 0) {
@@ -1111,7 +1117,7 @@ namespace Digitalización
 				startInfo.RedirectStandardOutput = true;
 				startInfo.WorkingDirectory = Application.StartupPath;
 				startInfo.FileName = Application.StartupPath + @"\nconvert.exe";
-				startInfo.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 0 0 0 -canvas 101%% 101%% center " + nomarchivo;
+				startInfo.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 0 0 0 -canvas 101%% 101%% center \"" + nomarchivo + "\"";
 				startInfo = null;
 			}
 			else if (Operators.CompareString(@params, "3", false) == 0) {
@@ -1121,7 +1127,7 @@ namespace Digitalización
 				startInfo.RedirectStandardOutput = true;
 				startInfo.WorkingDirectory = Application.StartupPath;
 				startInfo.FileName = Application.StartupPath + @"\nconvert.exe";
-				startInfo.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 255 255 255 -autocrop 100 0 0 0 " + nomarchivo;
+				startInfo.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 255 255 255 -autocrop 100 0 0 0 \"" + nomarchivo + "\"";
 				startInfo = null;
 			}
 			try {
@@ -1139,9 +1145,10 @@ namespace Digitalización
 			catch (Exception ex2) {
 				ProjectData.SetProjectError(ex2);
 				Exception _ex = ex2;
-				System.Diagnostics.Debug.Print("Error, no se ha podido reconocer el fichero en el destino.\r" + _ex.Message.ToString());
+				System.Windows.Forms.MessageBox.Show("Error, no se ha podido reconocer el fichero en el destino.\r" + _ex.Message.ToString());
 				ProjectData.ClearProjectError();
 			}
+			process.Dispose();
 			return SentenciaRecortarImagen;
 		}
 

@@ -112,6 +112,13 @@ namespace Digitalizacion.Tests
                 f.btnEliminar.PerformClick();
                 Assert.Equal(new[] { 1, 0, 1, 0, 1, 0 }, lote.Paginas().Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["eliminada"])).ToArray());
             }
+            Entorno.NuevoLote(0);
+            using (var f = Entorno.Abrir<frmCorreccion>())
+            {
+                Entorno.Pulsar(f.grdDocumentos, Keys.Delete);
+                Entorno.Pulsar(f.grdDocumentos, Keys.NumPad4);
+                Assert.Equal(0, f.grdDocumentos.RowCount);
+            }
         }
 
         [Fact]
@@ -317,6 +324,12 @@ namespace Digitalizacion.Tests
                 f.grdDocumentos.CurrentCell = f.grdDocumentos[0, 1];
                 f.cmdSustituir.PerformClick();
                 Assert.Equal(File.ReadAllBytes(Path.Combine(lote.CarpetaImportacion, "IMG00002.tif")), File.ReadAllBytes(lote.Imagen(2)));
+
+                // Sin servidor, Num5 avisa del error y el formulario sigue.
+                int avisos = dialogos.Mensajes.Count;
+                frmContenedorMDI.oProyecto = new LibreriaCadenaProduccion.Entidades.ClsProyecto(Entorno.Proyecto, "Proyecto de pruebas", Entorno.BaseDatos, new SqlConnectionStringBuilder(Entorno.CadenaGeneral) { DataSource = "127.0.0.1,1", ConnectTimeout = 2 }.ConnectionString);
+                Entorno.Pulsar(f.grdDocumentos, Keys.NumPad5);
+                Assert.Equal(avisos + 1, dialogos.Mensajes.Count);
             }
         }
 
