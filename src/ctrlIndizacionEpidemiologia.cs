@@ -203,9 +203,8 @@ namespace Digitalización
                 // only txtExpediente_TextChanged and this method set it.
                 if ((Operators.CompareString(new string(e.KeyChar, 1), "+", false) == 0) & this.bandera)
                 {
-                    // This puts back the value captured from the last matching row before moving
-                    // on. If the query returned several rows, this is the last one listed, not
-                    // necessarily the one the user meant.
+                    // This puts back the record number taken by the lookup before moving on: the
+                    // only match, or else what was typed.
                     this.txtExpediente.Text = this.Expediente;
                     e.Handled = true;
                     if (this._frmIndizacionGeneral.bajarAbajo())
@@ -226,11 +225,11 @@ namespace Digitalización
                     // may change bandera before the dialog opens.
                     this.txtExpediente.Text = this.txtExpediente.Text.ToString().Trim().ToUpper();
                     interesado.txtExpediente.Text = this.txtExpediente.Text.ToString().Trim().ToUpper();
-                    modGeneral.dniAñadido = "";
+                    modGeneral.dniAñadido = this.txtExpediente.Text;
                     interesado.ShowDialog(this);
                     // The dialog reports its result through modGeneral. Both dniAñadido and
-                    // añadidoInteresado are reset before ShowDialog, so a cancelled dialog leaves
-                    // the box empty and the flag false.
+                    // añadidoInteresado are set before ShowDialog, so a cancelled dialog leaves
+                    // the typed number in the box and the flag false.
                     this.txtExpediente.Text = modGeneral.dniAñadido;
                     interesado = null;
                     if (modGeneral.añadidoInteresado)
@@ -278,12 +277,14 @@ namespace Digitalización
                 {
                     // The loop uses an inclusive upper bound, so num is Count - 1. For example, 3
                     // rows give i = 0, 1, 2. Columns 2 to 5 are read by position, so the table
-                    // must have at least six columns.
+                    // must have at least six columns. Only a single match completes the number.
                     int num = table.Rows.Count - 1;
+                    this.Expediente = this.txtExpediente.Text.ToString().Trim();
                     for (int i = 0; i <= num; i++)
                     {
                         this.ListBox1.Items.Add(table.Rows[i][2].ToString() + " " + table.Rows[i][3].ToString() + " " + table.Rows[i][4].ToString() + "  ----  " + table.Rows[i][5].ToString());
-                        this.Expediente = table.Rows[i][5].ToString();
+                        if (num == 0)
+                            this.Expediente = table.Rows[i][5].ToString();
                     }
                     this.bandera = true;
                 }

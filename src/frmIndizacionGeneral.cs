@@ -58,6 +58,7 @@ namespace Digitalización
                 Pagina,
                 NExpediente,
                 Texto,
+                nomArchivoTIF,
                 incidencia,
                 Indizado,
                 Eliminada});
@@ -80,8 +81,8 @@ namespace Digitalización
 				incidencia.Width = 0;
 				Indizado.Text = "Indizado";
                 Indizado.Width = 0;
-                Indizado.Text = "Eliminada";
-                Indizado.Width = 0;
+                Eliminada.Text = "Eliminada";
+                Eliminada.Width = 0;
                 int indiceLV = 0;
                 foreach (DataRow fila in LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ObtenerListadoIndizacionPrimerDoc(Digitalización.My.MySettingsProperty.Settings.separadorCaratula, "documentos", "iddocumento,idlote,pagina,nomarchivotif,NExpediente,Instancia,Texto,numhistoria,isnull(eliminada,0) as eliminada, isnull(indizado,0) as indizado,isnull(incidencia,0) as incidencia", "idlote", Digitalización.frmContenedorMDI.oLote._idlote, Digitalización.frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, "Pagina").Rows)
 				{
@@ -347,10 +348,10 @@ namespace Digitalización
 				} else if (System.DateTime.Now.Month > 9) {
 					actualizar += " NExpediente='" + CtrlIndizacionEpidemiologia.txtExpediente.Text.Replace("'", "''") + "'";
 				}
-				if (!(string.Compare(CtrlIndizacionEpidemiologia.txtExpediente.Text, ListView1.Items[indice].SubItems["Texto"].Text) == 0)) {
+				if (!(string.Compare(CtrlIndizacionEpidemiologia.txtTexto.Text, ListView1.Items[indice].SubItems["Texto"].Text) == 0)) {
 					if (!(string.Compare(actualizar, "") == 0))
 						actualizar += ", ";
-					actualizar += " Texto ='" + CtrlIndizacionEpidemiologia.txtExpediente.Text.ToString().Trim().Replace("'", "''") + "'";
+					actualizar += " Texto ='" + CtrlIndizacionEpidemiologia.txtTexto.Text.ToString().Trim().Replace("'", "''") + "'";
 				}
 				
 				if (!(string.Compare(actualizar, "") == 0))

@@ -22,9 +22,9 @@ namespace Digitalización {
 		string letranif = "";
 		
 		try {
-			// IsNumeric also accepts signs, decimals and spaces, so an 8-character value like
-			// "1234.567" passes this check.
-			if (Information.IsNumeric(dni)) {
+			// Only digits pass this check; a value with a sign, decimal point or space, like
+			// "1234.567", goes on to the letter checks below.
+			if (System.Text.RegularExpressions.Regex.IsMatch(dni, "^[0-9]+$")) {
 				if ((dni.Length == 8)) {
 					letranif = CalculaLetraNIF(dni);
 					validar = letranif;
@@ -79,7 +79,7 @@ namespace Digitalización {
 					if ((validar.ToString().Trim() == "")) {
 						letranif = CalculaLetraNIF(ndi);
 						// A numeric last character means no letter was typed, so the computed
-						// letter is returned.
+						// letter is returned; without one the number is not a DNI.
 						if ((Information.IsNumeric(dni.Substring((dni.Length - 1), 1).ToString().Trim().ToUpper()) == false)) {
 							if ((letranif.ToString().Trim().ToUpper() != dni.Substring((dni.Length - 1), 1).ToString().Trim().ToUpper())) {
 								validar = (("La letra " 
@@ -89,6 +89,9 @@ namespace Digitalización {
 							else {
 								validar = "";
 							}
+						}
+						else if (letranif == "") {
+							validar = "El dni no es correcto.";
 						}
 						else {
 							validar = letranif;
@@ -126,8 +129,8 @@ namespace Digitalización {
 			}
 			else {
 				// The remainder 0..22 indexes the 23-letter table, e.g. 12345678 % 23 = 14 gives
-				// "Z".
-				letranif = "TRWAGMYFPDXBNJZSQVHLCKE".Substring(Convert.ToInt32(System.Math.Round((Conversions.ToDouble(DNI) % 23))), 1);
+				// "Z". Only digits parse, so a sign, decimal point or space ends in the catch.
+				letranif = "TRWAGMYFPDXBNJZSQVHLCKE".Substring(Convert.ToInt32(long.Parse(DNI, System.Globalization.NumberStyles.None) % 23), 1);
 			}
 		}
 		catch (System.Exception ex) {

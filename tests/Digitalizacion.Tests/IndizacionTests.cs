@@ -101,6 +101,16 @@ namespace Digitalizacion.Tests
 
                 Entorno.Escribir(panel.txtExpediente, '-');
                 Assert.Equal(3, PaginaActual(f));
+
+                // Con varias coincidencias se queda lo escrito, y el texto del documento se guarda.
+                Entorno.Ejecutar("INSERT INTO FIP (Hospital, NumHistoria, Nombre, Apellido1, Apellido2, SIP) VALUES ('H01', @historia, 'Otro', 'Mora', 'Sanz', @sip)", new SqlParameter("@historia", lote.Id), new SqlParameter("@sip", dni + "1"));
+                panel.txtExpediente.Text = "";
+                panel.txtExpediente.Text = dni;
+                Assert.Equal(2, panel.ListBox1.Items.Count);
+                panel.txtTexto.Text = "Informe de alta";
+                Entorno.Escribir(panel.txtExpediente, '+');
+                Assert.Equal(dni, lote.Pagina(3)["NExpediente"]);
+                Assert.Equal("Informe de alta", lote.Pagina(3)["Texto"]);
                 Assert.Single(dialogos.Mensajes);
             }
         }
@@ -111,11 +121,12 @@ namespace Digitalizacion.Tests
             var lote = LoteConCaratulas();
             string numero = (30000000 + lote.Id).ToString();
             string dni = numero + modGeneral.CalculaLetraNIF(numero);
+            string malo = numero + (dni.EndsWith("A") ? "B" : "A");
             using (var f = Entorno.Abrir<frmIndizacionGeneral>())
             using (var dialogos = new Dialogos())
             {
                 var panel = f.CtrlIndizacionEpidemiologia;
-                panel.txtExpediente.Text = numero + "A";
+                panel.txtExpediente.Text = malo;
                 Assert.Equal("No se encontraron datos.", panel.txtTexto.Text);
                 dialogos.Luego(d =>
                 {
@@ -124,7 +135,7 @@ namespace Digitalizacion.Tests
                     ((Button)interesado.CancelButton).PerformClick();
                 });
                 Entorno.Escribir(panel.txtExpediente, '+');
-                Assert.Equal(new[] { modGeneral.validaDni(numero + "A"), "Ha cancelado el proceso para añadir el expediente. No se encontraron datos para el expediente ." }, dialogos.Mensajes);
+                Assert.Equal(new[] { modGeneral.validaDni(malo), "Ha cancelado el proceso para añadir el expediente. No se encontraron datos para el expediente " + malo + "." }, dialogos.Mensajes);
                 Assert.Equal(1, PaginaActual(f));
 
                 panel.txtExpediente.Text = dni;

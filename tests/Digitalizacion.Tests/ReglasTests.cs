@@ -20,6 +20,8 @@ namespace Digitalizacion.Tests
         [InlineData("A1234567L", "La primera letra no es X, Y o Z.")]
         [InlineData("1234567", "El dni no tiene la longitud correcta, debe contener 8 caractéres numéricos.")]
         [InlineData("12AB", "El dni no tiene la longitud correcta.")]
+        [InlineData("-1234567", "La primera letra no es X, Y o Z.")]
+        [InlineData("1234.567", "El dni no es correcto.")]
         public void validaDni_distingue_correcto_letra_que_falta_y_errores(string dni, string esperado)
         {
             Assert.Equal(esperado, modGeneral.validaDni(dni));
