@@ -446,6 +446,7 @@ namespace Digitalización
         private DataTable teclas_marcarIncidencias;
         private bool imagen_rotada;
         private DataTable dt_documentos;
+        private static readonly Font fuenteIncidencia = new Font("Microsoft Sans Serif", 8, FontStyle.Bold);
         private Thread _imagen_hilo;
         private string imagen_ruta_actual;
         private string tmpTemporal;
@@ -835,6 +836,7 @@ namespace Digitalización
             gfx.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
             Rectangle rect = new Rectangle(0, 0, imagen.Width, imagen.Height);
             gfx.DrawImage(imagen, rect);
+            gfx.Dispose();
             imagen.Dispose();
             imagen = null;
             return imaTemp;
@@ -1081,8 +1083,7 @@ namespace Digitalización
                         if (string.Equals(row.Cells["Incidencia"].Value.ToString(), "1", StringComparison.Ordinal))
                         {
                             row.DefaultCellStyle.BackColor = Color.Red;
-                            var fuente = new Font("Microsoft Sans Serif", 8, FontStyle.Bold);
-                            row.Cells["Descripcion"].Style.Font = fuente;
+                            row.Cells["Descripcion"].Style.Font = fuenteIncidencia;
                         }
                         else if (string.Equals(row.Cells["BarcodeDet"].Value.ToString(), "1", StringComparison.Ordinal))
                             row.DefaultCellStyle.BackColor = Color.LightGreen;
@@ -1221,11 +1222,9 @@ namespace Digitalización
                 case Keys.Divide:
                     {
                         string imgPath;
-                        // The path is built before the null check on CurrentRow, so having no
-                        // current row throws here.
-                        imgPath = imagenes_ruta + "\\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
                         if (grdDocumentos.CurrentRow != null)
                         {
+                            imgPath = imagenes_ruta + "\\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
                             if (File.Exists(imgPath))
                             {
                                 // Image.FromFile keeps the file locked until Dispose, so the file
@@ -1510,7 +1509,6 @@ namespace Digitalización
             {
                 procceso.Start();
                 // Waits at most 50 seconds and returns even if the process is still running.
-                // Errors are only printed to the debug output.
                 procceso.WaitForExit(50000);
             }
             catch (ExecutionEngineException ex)
@@ -1519,8 +1517,9 @@ namespace Digitalización
             }
             catch (Exception ex)
             {
-                Debug.Print("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message.ToString());
+                MessageBox.Show("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message.ToString());
             }
+            procceso.Dispose();
 
             // The return value is always null.
             return SentenciaRecortarImagen;
