@@ -22,7 +22,7 @@ namespace Digitalización
 
         /// <summary>
         /// Reports problems through mensajeEror rather than by throwing; the caller must pass a
-        /// string already set (empty or prior text) because missing rows append to it.
+        /// string already set (empty or prior text) because each fault found appends to it.
         /// </summary>
         public void comprobarEstadoIncialHistorias(Collection historias, ref string mensajeEror, string cadenaconexionOracle)
         {
@@ -48,11 +48,11 @@ namespace Digitalización
 
                         // comprobamos que la historia es disponible 
                         if (ActHistoria._estado_historia != 1)
-                            mensajeEror = "\r\nError estado historia" + Conversions.ToString(ActHistoria._numhistoria) + " no es disponible\r\n";
+                            mensajeEror = mensajeEror + "\r\nError estado historia" + Conversions.ToString(ActHistoria._numhistoria) + " no es disponible\r\n";
 
                         // comprobamos que la historia es con carpeta
                         if (ActHistoria._tipo_historia != 2)
-                            mensajeEror = "\r\nError estado historia" + Conversions.ToString(ActHistoria._numhistoria) + " no es con carpeta\r\n";
+                            mensajeEror = mensajeEror + "\r\nError estado historia" + Conversions.ToString(ActHistoria._numhistoria) + " no es con carpeta\r\n";
 
                         // comprobamos que la coleccion es valida para exportación 
                         switch (ActHistoria._coleccion_historia)
@@ -68,15 +68,15 @@ namespace Digitalización
 
                             default:
                                 {
-                                    mensajeEror = "\r\nla historia" + Conversions.ToString(ActHistoria._numhistoria) + " con coleccion " + Conversions.ToString(ActHistoria._coleccion_historia) + " no es coleccion exportable\r\n";
+                                    mensajeEror = mensajeEror + "\r\nla historia" + Conversions.ToString(ActHistoria._numhistoria) + " con coleccion " + Conversions.ToString(ActHistoria._coleccion_historia) + " no es coleccion exportable\r\n";
                                     break;
                                 }
                         }
                     }
                     else
                     {
-                        // Unlike the checks above, which overwrite mensajeEror, a missing record
-                        // appends, so several not-found messages accumulate.
+                        // Like the checks above, a missing record appends to mensajeEror, so the
+                        // messages of every folder accumulate.
                         mensajeEror = mensajeEror + "Error no se encuentra estado historia" + Conversions.ToString(ActHistoria._numhistoria);
                     }
                 }
@@ -106,9 +106,8 @@ namespace Digitalización
                 {
                     DataRow row = tabla.Rows[0];
                     DatosSip._numhistoria = Conversions.ToInteger(Interaction.IIf(Information.IsDBNull(row["nhc"]), 0, row["nhc"]));
-                    // A null first name becomes the text "0", whereas null surnames become empty
-                    // strings.
-                    DatosSip._nombre = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["nombre"]), 0, row["nombre"]));
+                    // A null name or surname becomes an empty string.
+                    DatosSip._nombre = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["nombre"]), "", row["nombre"]));
                     DatosSip._apellido1 = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["apellido1"]), "", row["apellido1"]));
                     DatosSip._apellido2 = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["apellido2"]), "", row["apellido2"]));
                 }
@@ -141,11 +140,7 @@ namespace Digitalización
                     DatosSip._apellido2 = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["apellido2"]), 0, row["apellido2"]));
                     DatosSip._Episodio = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["epis_pk"]), 0, row["epis_pk"]));
                     DatosSip._fecdocu = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["epis_apertura_fech"]), "01/01/1900", row["epis_apertura_fech"]));
-									// este replace es para realizar pruebas con la fecha real de los pdf de prueva. Los pdf de prueva usan el año 2020 con esto cambiaremos los pdf que cogemos a una fecha valida
-									DatosSip._fecdocu = Strings.Replace(DatosSip._fecdocu, "2020", Conversions.ToString(DateTime.Now.Year), 1, -1,CompareMethod.Binary);
                     DatosSip._fechatermino = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["epis_cierre_fecha"]), "01/01/1900", row["epis_cierre_fecha"]));
-									// este replace es para realizar pruebas con la fecha real de los pdf de prueva. Los pdf de prueva usan el año 2020 con esto cambiaremos los pdf que cogemos a una fecha valida
-									DatosSip._fechatermino = Strings.Replace(DatosSip._fechatermino, "2020", Conversions.ToString(DateTime.Now.Year), 1, -1, CompareMethod.Binary);
 									DatosSip._desc_servicio = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["servicio"]), 0, row["servicio"]));
                     // Errors are only printed to the debug output, so a failed lookup looks the
                     // same as no match.

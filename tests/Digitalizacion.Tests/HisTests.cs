@@ -60,15 +60,15 @@ namespace Digitalizacion.Tests
         }
 
         [Fact]
-        public void sip_toma_la_ultima_consulta_externa_y_cambia_2020_por_el_año_actual()
+        public void sip_toma_la_ultima_consulta_externa_con_sus_fechas()
         {
             var datos = new ClsSIP(1000001);
             his.obtenerdatosSip(ref datos, "1000001", cadena);
             Assert.Equal(1001, datos._numhistoria);
             Assert.Equal("MARIA GARCIA LOPEZ", datos._nombre + " " + datos._apellido1 + " " + datos._apellido2);
             Assert.Equal("103", datos._Episodio);
-            Assert.Equal(DateTime.Now.Year + "-03-15", datos._fecdocu);
-            Assert.Equal(DateTime.Now.Year + "-03-15", datos._fechatermino);
+            Assert.Equal("2020-03-15", datos._fecdocu);
+            Assert.Equal("2020-03-15", datos._fechatermino);
             Assert.Equal(10, datos._codigo_servicio);
             Assert.Equal("CARDIOLOGIA", datos._desc_servicio);
         }
