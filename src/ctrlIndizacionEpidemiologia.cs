@@ -36,7 +36,7 @@ namespace Digitalización
             this.dicServicioArea.Clear();
             // This loads each service's area for the project. A NULL Area or idServicio is stored
             // as 0. The lote parameter is not used in the query.
-            IEnumerator enumerator = clsAccesoDatosSQL.ObtenerListadoParaValorParametro("servicios", "distinct(idServicio), Area", "1", Conversions.ToString(1), frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, null, null, "area, idServicio").Rows.GetEnumerator();
+            IEnumerator enumerator = clsAccesoDatosSQL.ObtenerListadoParaValorParametro("servicios", "distinct(idServicio), Area", "1", "1", frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, null, null, "area, idServicio").Rows.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 int num;
@@ -74,7 +74,7 @@ namespace Digitalización
         private void ctrlIndizacionAdmon_Load(object sender, EventArgs e)
         {
             // CalcularEpi is reset to "0" each time the control loads.
-            this.CalcularEpi = Conversions.ToString(0);
+            this.CalcularEpi = "0";
             this.txtExpediente.Focus();
         }
 

@@ -138,28 +138,28 @@ namespace Digitalización
 				// is lost after the first refresh.
 				this.Text = Digitalización.My.MyProject.Forms.frmContenedorMDI.Text + frmContenedorMDI.oLote._nombreCompleto + " Número Documentos " + dt_documentos.Rows.Count.ToString();
 				grdDocumentos.Columns["id_lote"].Visible = true;
-				grdDocumentos.Columns["id_lote"].Width = Conversions.ToInteger("40");
+				grdDocumentos.Columns["id_lote"].Width = 40;
 				grdDocumentos.Columns["pagina"].Visible = true;
-				grdDocumentos.Columns["pagina"].Width = Conversions.ToInteger("40");
+				grdDocumentos.Columns["pagina"].Width = 40;
 				grdDocumentos.Columns["eliminada"].Visible = true;
-				grdDocumentos.Columns["eliminada"].Width = Conversions.ToInteger("30");
+				grdDocumentos.Columns["eliminada"].Width = 30;
 				grdDocumentos.Columns["NomArchivo"].Visible = true;
-				grdDocumentos.Columns["NomArchivo"].Width = Conversions.ToInteger("83");
+				grdDocumentos.Columns["NomArchivo"].Width = 83;
 				grdDocumentos.Columns["NHC"].Visible = true;
-				grdDocumentos.Columns["NHC"].Width = Conversions.ToInteger("60");
+				grdDocumentos.Columns["NHC"].Width = 60;
 				grdDocumentos.Columns["nombre"].Visible = true;
-				grdDocumentos.Columns["nombre"].Width = Conversions.ToInteger("100");
+				grdDocumentos.Columns["nombre"].Width = 100;
 				grdDocumentos.Columns["APELLIDO1"].Visible = true;
-				grdDocumentos.Columns["APELLIDO1"].Width = Conversions.ToInteger("100");
+				grdDocumentos.Columns["APELLIDO1"].Width = 100;
 				grdDocumentos.Columns["APELLIDO2"].Visible = true;
-				grdDocumentos.Columns["APELLIDO2"].Width = Conversions.ToInteger("100");
+				grdDocumentos.Columns["APELLIDO2"].Width = 100;
 				grdDocumentos.Columns["girado"].Visible = true;
-				grdDocumentos.Columns["girado"].Width = Conversions.ToInteger("20");
+				grdDocumentos.Columns["girado"].Width = 20;
 				grdDocumentos.Columns["ID"].Visible = true;
-				grdDocumentos.Columns["ID"].Width = Conversions.ToInteger("20");
+				grdDocumentos.Columns["ID"].Width = 20;
 				grdDocumentos.Columns["Incidencia"].Visible = false;
 				grdDocumentos.Columns["descripcion"].Visible = true;
-				grdDocumentos.Columns["descripcion"].Width = Conversions.ToInteger("60");
+				grdDocumentos.Columns["descripcion"].Width = 60;
 				grdDocumentos.Columns["BarcodeDet"].Visible = false;
 				grdDocumentos.Columns["Corregida"].Visible = false;
 				grdDocumentos.Columns["codigo"].Visible = false;
@@ -576,11 +576,11 @@ namespace Digitalización
 								Interaction.MsgBox("No puedes convertir la cara posterior", MsgBoxStyle.OkOnly, null);
 							else {
 								if (Conversions.ToInteger(Strings.Mid(grdDocumentos.CurrentRow.Cells["nomarchivo"].Value.ToString(), 4, 5)) % 3 - (Conversions.ToInteger(Strings.Mid(grdDocumentos.CurrentRow.Cells["nomarchivo"].Value.ToString(), 4, 5)) + 1) % 3 > 0) {
-									ClsOperacionesDigitalizacion.documento_sustitucionBinarioGris(frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, frmContenedorMDI.oProyecto._CodigoProyecto, frmContenedorMDI.oLote._idlote, grdDocumentos.CurrentRow.Cells["pagina"].Value.ToString(), imagenes_ruta, grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString(), Conversions.ToString(1));
+									ClsOperacionesDigitalizacion.documento_sustitucionBinarioGris(frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, frmContenedorMDI.oProyecto._CodigoProyecto, frmContenedorMDI.oLote._idlote, grdDocumentos.CurrentRow.Cells["pagina"].Value.ToString(), imagenes_ruta, grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString(), "1");
 									fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
 								}
 								else {
-									ClsOperacionesDigitalizacion.documento_sustitucionBinarioGris(frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, frmContenedorMDI.oProyecto._CodigoProyecto, frmContenedorMDI.oLote._idlote, grdDocumentos.CurrentRow.Cells["pagina"].Value.ToString(), imagenes_ruta, grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString(), Conversions.ToString(2));
+									ClsOperacionesDigitalizacion.documento_sustitucionBinarioGris(frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, frmContenedorMDI.oProyecto._CodigoProyecto, frmContenedorMDI.oLote._idlote, grdDocumentos.CurrentRow.Cells["pagina"].Value.ToString(), imagenes_ruta, grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString(), "2");
 									fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
 								}
 							}
