@@ -9,7 +9,6 @@ namespace Digitalización
     using System.Collections;
     using System.Collections.Generic;
     using System.Data;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
     public partial class ctrlIndizacionEpidemiologia : UserControl
@@ -42,7 +41,7 @@ namespace Digitalización
                 int num;
                 int num2;
                 DataRow objectValue = (DataRow) enumerator.Current;
-                if (Information.IsDBNull(RuntimeHelpers.GetObjectValue(objectValue["Area"])))
+                if (Information.IsDBNull(objectValue["Area"]))
                 {
                     num = 0;
                 }
@@ -50,7 +49,7 @@ namespace Digitalización
                 {
                     num = Conversions.ToInteger(objectValue["Area"]);
                 }
-                if (Information.IsDBNull(RuntimeHelpers.GetObjectValue(objectValue["idServicio"])))
+                if (Information.IsDBNull(objectValue["idServicio"]))
                 {
                     num2 = 0;
                 }

@@ -654,7 +654,7 @@ namespace Digitalización
 				if (documentos_incidencia.indice_mover(direccion)) {
 					if (direccion == -1) {
 						if (Operators.CompareString(grdDocumentos.CurrentRow.Cells["Incidencia"].Value.ToString(), "1", false) == 0) {
-							List<DataRow> r = (List<DataRow>)documentos_incidencia.registro_buscaID(grdDocumentos.CurrentRow.Cells["ID"].Value.ToString());
+							List<DataRow> r = documentos_incidencia.registro_buscaID(grdDocumentos.CurrentRow.Cells["ID"].Value.ToString());
 							if (r.Count > 0) {
 								DataRow registro = r[0];
 								int indice = documentos_incidencia.indice_busca(ref registro);
@@ -1005,11 +1005,11 @@ namespace Digitalización
 		{
 			// Left button (1) zooms to the dragged rectangle and then removes it. Right button (2)
 			// fits the whole page again.
-			if (e.button == (short)1) {
+			if (e.button == 1) {
 				PictureBox1.ZoomToSelection();
 				PictureBox1.DrawSelectionRect(0, 0, 0, 0);
 			}
-			else if (e.button == (short)2) {
+			else if (e.button == 2) {
 				PictureBox1.FitTo(0);
 				PictureBox1.Display();
 			}
@@ -1137,7 +1137,7 @@ namespace Digitalización
 				process.WaitForExit(50000);
 			}
 			catch (ExecutionEngineException ex) {
-				ProjectData.SetProjectError((Exception)ex);
+				ProjectData.SetProjectError(ex);
 				ExecutionEngineException _ex = ex;
 				System.Diagnostics.Debug.Print("Error, no se ha podido reconocer el fichero en el destino.\r" + _ex.Message.ToString());
 				ProjectData.ClearProjectError();

@@ -195,12 +195,12 @@ namespace Digitalización
                 EventHandler val = cmdCerrarlote_click;
                 var withEvents = _CtrlBotonGrande1;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick -= val;
+                    withEvents.eClick -= val;
 
                 _CtrlBotonGrande1 = value;
                 withEvents = _CtrlBotonGrande1;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick += val;
+                    withEvents.eClick += val;
             }
         }
 
@@ -252,12 +252,12 @@ namespace Digitalización
                 EventHandler val = CtrlRecorte_click;
                 var withEvents = _CtrlRecorte;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick -= val;
+                    withEvents.eClick -= val;
 
                 _CtrlRecorte = value;
                 withEvents = _CtrlRecorte;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick += val;
+                    withEvents.eClick += val;
             }
         }
 
@@ -276,12 +276,12 @@ namespace Digitalización
                 EventHandler val = CtrlModificar_click;
                 var withEvents = _CtrlModificar;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick -= val;
+                    withEvents.eClick -= val;
 
                 _CtrlModificar = value;
                 withEvents = _CtrlModificar;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick += val;
+                    withEvents.eClick += val;
             }
         }
 
@@ -300,12 +300,12 @@ namespace Digitalización
                 EventHandler val = CtrlModificarRango_click;
                 var withEvents = _CtrlBotonPequenyo2;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick -= val;
+                    withEvents.eClick -= val;
 
                 _CtrlBotonPequenyo2 = value;
                 withEvents = _CtrlBotonPequenyo2;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick += val;
+                    withEvents.eClick += val;
             }
         }
 
@@ -373,12 +373,12 @@ namespace Digitalización
                 EventHandler val = CtrlForzarLectura_eClick;
                 var withEvents = _CtrlForzarLectura;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick -= val;
+                    withEvents.eClick -= val;
 
                 _CtrlForzarLectura = value;
                 withEvents = _CtrlForzarLectura;
                 if (withEvents != null)
-                    ((ctrlBotonBase)withEvents).eClick += val;
+                    withEvents.eClick += val;
             }
         }
 
@@ -1396,7 +1396,7 @@ namespace Digitalización
         {
             // The ID is compared as an ordinal string. The result is the first cell of the first
             // matching row, or null when no row matches.
-            var g = grdDocumentos.Rows.Cast<object>().Select(grid => (DataGridViewRow)grid).Where(grid => string.Equals(grid.Cells["ID"].Value.ToString(), nombre, StringComparison.Ordinal)).ToList();
+            var g = grdDocumentos.Rows.Cast<DataGridViewRow>().Where(grid => string.Equals(grid.Cells["ID"].Value.ToString(), nombre, StringComparison.Ordinal)).ToList();
             if (g.Count > 0)
                 return g[0].Cells[0];
             else
