@@ -34,9 +34,9 @@ namespace Digitalización
                 {
                     DataTable estadosHistoriaOracle;
                     // The number is an int converted to text, so it is inserted unquoted.
-                    string sql1 = " Select codigo_archivo_pk,cod_estadoss,codigo_tipo_hc from hc where nhc =" + Conversions.ToString(ActHistoria._numhistoria);
+                    string sql = " Select codigo_archivo_pk,cod_estadoss,codigo_tipo_hc from hc where nhc =" + Conversions.ToString(ActHistoria._numhistoria);
                     // obtenemos los datos de los estados de la herramientas historias
-                    estadosHistoriaOracle = clsAccesoDatosOracle.EjecutarSqlDirecta(sql1, cadenaconexionOracle);
+                    estadosHistoriaOracle = clsAccesoDatosOracle.EjecutarSqlDirecta(sql, cadenaconexionOracle);
                     // Comprobamos que la historia y colecccion se encuentran en los estados correctos
                     if (estadosHistoriaOracle.Rows.Count > 0)
                     {

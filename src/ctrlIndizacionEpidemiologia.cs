@@ -38,30 +38,30 @@ namespace Digitalización
             IEnumerator enumerator = clsAccesoDatosSQL.ObtenerListadoParaValorParametro("servicios", "distinct(idServicio), Area", "1", "1", frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, null, null, "area, idServicio").Rows.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                int num;
-                int num2;
-                DataRow objectValue = (DataRow) enumerator.Current;
-                if (Information.IsDBNull(objectValue["Area"]))
+                int area;
+                int idServicio;
+                DataRow fila = (DataRow) enumerator.Current;
+                if (Information.IsDBNull(fila["Area"]))
                 {
-                    num = 0;
+                    area = 0;
                 }
                 else
                 {
-                    num = Conversions.ToInteger(objectValue["Area"]);
+                    area = Conversions.ToInteger(fila["Area"]);
                 }
-                if (Information.IsDBNull(objectValue["idServicio"]))
+                if (Information.IsDBNull(fila["idServicio"]))
                 {
-                    num2 = 0;
+                    idServicio = 0;
                 }
                 else
                 {
-                    num2 = Conversions.ToInteger(objectValue["idServicio"]);
+                    idServicio = Conversions.ToInteger(fila["idServicio"]);
                 }
                 // The first row for an idServicio wins, and later rows with the same key are
                 // ignored. The query orders rows by area, then idServicio.
-                if (!this.dicServicioArea.ContainsKey(num2))
+                if (!this.dicServicioArea.ContainsKey(idServicio))
                 {
-                    this.dicServicioArea.Add(num2, num);
+                    this.dicServicioArea.Add(idServicio, area);
                 }
             }
         }
@@ -108,11 +108,10 @@ namespace Digitalización
                 this._frmIndizacionGeneral.IMGeditPrincipal.Save();
                 this._frmIndizacionGeneral.IMGeditPrincipal.FitTo(0);
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
-                Interaction.MsgBox(exception.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
+                ProjectData.SetProjectError(ex);
+                Interaction.MsgBox(ex.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
                 ProjectData.ClearProjectError();
             }
             return flag;
@@ -147,9 +146,8 @@ namespace Digitalización
             while (enumerator.MoveNext())
             {
                 ListViewItem.ListViewSubItem current = (ListViewItem.ListViewSubItem) enumerator.Current;
-                ListViewItem.ListViewSubItem item2 = current;
-                Mensaje = Mensaje + " Nombre col " + item2.Name.ToString();
-                Mensaje = Mensaje + " valor  " + item2.Text + "\r";
+                Mensaje = Mensaje + " Nombre col " + current.Name.ToString();
+                Mensaje = Mensaje + " valor  " + current.Text + "\r";
             }
             return Mensaje;
         }
@@ -183,10 +181,9 @@ namespace Digitalización
                     this._frmIndizacionGeneral.subirArriba();
                 }
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
+                ProjectData.SetProjectError(ex);
                 MessageBox.Show("Error al guardar el dato");
                 ProjectData.ClearProjectError();
             }
@@ -252,10 +249,9 @@ namespace Digitalización
                     this._frmIndizacionGeneral.subirArriba();
                 }
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
+                ProjectData.SetProjectError(ex);
                 MessageBox.Show("Error al guardar el dato");
                 ProjectData.ClearProjectError();
             }
@@ -265,24 +261,24 @@ namespace Digitalización
         {
             // This is a prefix search on the trimmed text. Single quotes are doubled to keep the
             // literal intact, but % and _ typed by the user still act as wildcards.
-            string text = "SELECT * from FIP where SIP like '" + this.txtExpediente.Text.ToString().Trim().Replace("'", "''") + "%'";
+            string sql = "SELECT * from FIP where SIP like '" + this.txtExpediente.Text.ToString().Trim().Replace("'", "''") + "%'";
             this.txtTexto.Clear();
             this.ListBox1.Items.Clear();
             // For a blank entry the query is skipped, and bandera keeps its previous value.
             if (Operators.CompareString(this.txtExpediente.Text.ToString().Trim(), "", false) != 0)
             {
-                DataTable table = clsAccesoDatosSQL.ejecutarSQLDirectaTable(text, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto);
+                DataTable table = clsAccesoDatosSQL.ejecutarSQLDirectaTable(sql, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto);
                 if (table.Rows.Count > 0)
                 {
-                    // The loop uses an inclusive upper bound, so num is Count - 1. For example, 3
+                    // The loop uses an inclusive upper bound, so ultimaFila is Count - 1. For example, 3
                     // rows give i = 0, 1, 2. Columns 2 to 5 are read by position, so the table
                     // must have at least six columns. Only a single match completes the number.
-                    int num = table.Rows.Count - 1;
+                    int ultimaFila = table.Rows.Count - 1;
                     this.Expediente = this.txtExpediente.Text.ToString().Trim();
-                    for (int i = 0; i <= num; i++)
+                    for (int i = 0; i <= ultimaFila; i++)
                     {
                         this.ListBox1.Items.Add(table.Rows[i][2].ToString() + " " + table.Rows[i][3].ToString() + " " + table.Rows[i][4].ToString() + "  ----  " + table.Rows[i][5].ToString());
-                        if (num == 0)
+                        if (ultimaFila == 0)
                             this.Expediente = table.Rows[i][5].ToString();
                     }
                     this.bandera = true;
@@ -325,10 +321,9 @@ namespace Digitalización
                     this._frmIndizacionGeneral.subirArriba();
                 }
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
+                ProjectData.SetProjectError(ex);
                 MessageBox.Show("Error al guardar el dato");
                 ProjectData.ClearProjectError();
             }

@@ -759,7 +759,7 @@ namespace Digitalización
 			get { return _aplicacion_diseno; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set {
-				System.EventHandler EventHandler = delegate(object a0, System.EventArgs a1) { cerrado(); };
+				System.EventHandler EventHandler = delegate(object sender, System.EventArgs e) { cerrado(); };
 				if (_aplicacion_diseno != null) {
 					_aplicacion_diseno.Exited -= EventHandler;
 				}
@@ -775,7 +775,7 @@ namespace Digitalización
 			get { return _aplicacion_scan; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set {
-				System.EventHandler EventHandler = delegate(object a0, System.EventArgs a1) { cerrado(); };
+				System.EventHandler EventHandler = delegate(object sender, System.EventArgs e) { cerrado(); };
 				if (_aplicacion_scan != null) {
 					_aplicacion_scan.Exited -= EventHandler;
 				}

@@ -118,8 +118,7 @@ namespace Digitalización
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception objError = ex;
-				MessageBox.Show(objError.Message.ToString());
+				MessageBox.Show(ex.Message);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -201,8 +200,7 @@ namespace Digitalización
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception objError = ex;
-				MessageBox.Show(objError.Message.ToString());
+				MessageBox.Show(ex.Message);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -213,33 +211,32 @@ namespace Digitalización
 				// Late-bound Rows.Count on the sender. The row-index check skips indexes at or
 				// beyond the row count.
 				if (ObjectType.ObjTst(e.RowIndex, NewLateBinding.LateGet(NewLateBinding.LateGet(sender, null, "rows", new object[] {}, null, null, null), null, "count", new object[] {}, null, null, null), false) < 0) {
-					var _grid = this.grdDocumentos.Rows[e.RowIndex];
-					if (_grid != null) {
+					var fila = this.grdDocumentos.Rows[e.RowIndex];
+					if (fila != null) {
 						// The first match wins. An incidence (red) overrides the barcode states,
 						// and "eliminada" only shows when neither applies. Incidencia "0" is light
 						// blue, and the '-1' default keeps the default colour.
-						if (Operators.CompareString(_grid.Cells["Incidencia"].Value.ToString(), "1", false) == 0) {
-							_grid.DefaultCellStyle.BackColor = Color.Red;
+						if (Operators.CompareString(fila.Cells["Incidencia"].Value.ToString(), "1", false) == 0) {
+							fila.DefaultCellStyle.BackColor = Color.Red;
 						}
-						else if (Operators.CompareString(_grid.Cells["barcodedet"].Value.ToString(), "1", false) == 0) {
-							_grid.DefaultCellStyle.BackColor = Color.LightGreen;
+						else if (Operators.CompareString(fila.Cells["barcodedet"].Value.ToString(), "1", false) == 0) {
+							fila.DefaultCellStyle.BackColor = Color.LightGreen;
 						}
-						else if (Operators.CompareString(_grid.Cells["BarcodeDet"].Value.ToString(), "3", false) == 0) {
-							_grid.DefaultCellStyle.BackColor = Color.LimeGreen;
+						else if (Operators.CompareString(fila.Cells["BarcodeDet"].Value.ToString(), "3", false) == 0) {
+							fila.DefaultCellStyle.BackColor = Color.LimeGreen;
 						}
-						else if (Operators.CompareString(_grid.Cells["eliminada"].Value.ToString(), "1", false) == 0) {
-							_grid.DefaultCellStyle.BackColor = Color.DarkBlue;
+						else if (Operators.CompareString(fila.Cells["eliminada"].Value.ToString(), "1", false) == 0) {
+							fila.DefaultCellStyle.BackColor = Color.DarkBlue;
 						}
-						else if (ObjectType.ObjTst(_grid.Cells["Incidencia"].Value, "0", false) == 0) {
-							_grid.DefaultCellStyle.BackColor = Color.LightBlue;
+						else if (ObjectType.ObjTst(fila.Cells["Incidencia"].Value, "0", false) == 0) {
+							fila.DefaultCellStyle.BackColor = Color.LightBlue;
 						}
 					}
 				}
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception objError = ex;
-				MessageBox.Show(objError.Message.ToString());
+				MessageBox.Show(ex.Message);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -264,9 +261,8 @@ namespace Digitalización
 								try {
 									proceso.CloseMainWindow();
 								}
-								catch (Exception ex5) {
-									ProjectData.SetProjectError(ex5);
-									Exception ex = ex5;
+								catch (Exception ex) {
+									ProjectData.SetProjectError(ex);
 									ProjectData.ClearProjectError();
 								}
 								errorLanzandoAplicacion = true;
@@ -281,9 +277,8 @@ namespace Digitalización
 							errorLanzandoAplicacion = true;
 						}
 					}
-					catch (Exception ex6) {
-						ProjectData.SetProjectError(ex6);
-						Exception ex = ex6;
+					catch (Exception ex) {
+						ProjectData.SetProjectError(ex);
 						errorLanzandoAplicacion = true;
 						ProjectData.ClearProjectError();
 					}
@@ -312,7 +307,6 @@ namespace Digitalización
 				}
 				catch (Exception ex) {
 					ProjectData.SetProjectError(ex);
-					Exception ex1 = ex;
 					TestProcessApp = false;
 					ProjectData.ClearProjectError();
 				}
@@ -327,13 +321,11 @@ namespace Digitalización
 			e.Handled = true;
 			string ruta;
 			string rutaimagen;
-			Exception ex2;
 			string strFileName;
 			string strFileNameOri;
 			FileInfo fi;
 			long size;
-			Exception ex;
-			Process test;
+			Process proceso;
 
 			switch (e.KeyCode) {
 				case Keys.Up:
@@ -393,10 +385,9 @@ namespace Digitalización
 									File.Copy(ruta, rutaimagen);
 								}
 							}
-							catch (Exception ex1) {
-								ProjectData.SetProjectError(ex1);
-								ex2 = ex1;
-								Interaction.MsgBox("Incidencia copiando imagen localmente: " + ex2.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
+							catch (Exception ex) {
+								ProjectData.SetProjectError(ex);
+								Interaction.MsgBox("Incidencia copiando imagen localmente: " + ex.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
 								ProjectData.ClearProjectError();
 							}
 						}
@@ -450,19 +441,18 @@ namespace Digitalización
 								File.Copy(strFileName, strFileNameOri);
 							}
 						}
-						catch (Exception ex3) {
-							ProjectData.SetProjectError(ex3);
-							ex = ex3;
+						catch (Exception ex) {
+							ProjectData.SetProjectError(ex);
 							Interaction.MsgBox("Incidencia copiando imagen localmente: " + ex.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
 							ProjectData.ClearProjectError();
 						}
 					}
 
-					test = aplicacion_scan;
+					proceso = aplicacion_scan;
 					// Runs the scanner program with the current page as its output file, then
 					// waits for it to close.
-					proceso_arrancar(ref test, true, Digitalización.My.MySettingsProperty.Settings.rutaAplicacionEscaner, "/one /scan \"/convert=" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString() + "\"");
-					aplicacion_scan = test;
+					proceso_arrancar(ref proceso, true, Digitalización.My.MySettingsProperty.Settings.rutaAplicacionEscaner, "/one /scan \"/convert=" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString() + "\"");
+					aplicacion_scan = proceso;
 
 					fi = new FileInfo(strFileName);
 					size = fi.Length;
@@ -494,15 +484,14 @@ namespace Digitalización
 					// modificar
 					if (grdDocumentos.CurrentRow == null) break;
 					bloquearTodo(false);
-					test = aplicacion_diseno;
-					proceso_arrancar(ref test, true, Digitalización.My.MySettingsProperty.Settings.RutaEjecutableRetoque, "\"" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString() + "\"");
-					aplicacion_diseno = test;
+					proceso = aplicacion_diseno;
+					proceso_arrancar(ref proceso, true, Digitalización.My.MySettingsProperty.Settings.RutaEjecutableRetoque, "\"" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString() + "\"");
+					aplicacion_diseno = proceso;
 					break;
 				case Keys.R:
 					//recortar imagen
 					if (grdDocumentos.CurrentRow == null) break;
 					Process process = new Process();
-					string strparams = "0";
 					System.Diagnostics.ProcessStartInfo startInfo = process.StartInfo;
 					startInfo.CreateNoWindow = true;
 					startInfo.UseShellExecute = false;
@@ -511,7 +500,6 @@ namespace Digitalización
 					startInfo.FileName = Application.StartupPath + @"\rotar.exe";
 					// The image path is quoted, so a path with spaces stays one argument.
 					startInfo.Arguments = " \"" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString() + "\"";
-					startInfo = null;
 					process.Start();
 					process.WaitForExit();
 					process.Dispose();
@@ -558,8 +546,8 @@ namespace Digitalización
 							// Reads characters 4 to 8 of the file name as a number, for example
 							// "ABC00012.tif" gives "00012", which becomes 12. A name shorter than
 							// 8 characters or without digits there makes the conversion throw.
-							string _x = Conversions.ToString(Conversions.ToInteger(Strings.Mid(grdDocumentos.CurrentRow.Cells["nomarchivo"].Value.ToString(), 4, 5)));
-							if (ObjectType.ObjTst(_x, grdDocumentos.CurrentRow.Cells["pagina"].Value, false) != 0) {
+							string numeroArchivo = Conversions.ToString(Conversions.ToInteger(Strings.Mid(grdDocumentos.CurrentRow.Cells["nomarchivo"].Value.ToString(), 4, 5)));
+							if (ObjectType.ObjTst(numeroArchivo, grdDocumentos.CurrentRow.Cells["pagina"].Value, false) != 0) {
 								fnc_registro_sustituirBNGris(grdDocumentos.CurrentRow);
 								fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
 							}
@@ -591,19 +579,17 @@ namespace Digitalización
 					}
 					catch (SqlException sqlError) {
 						ProjectData.SetProjectError(sqlError);
-						SqlException _message = sqlError;
-						System.Windows.Forms.MessageBox.Show(_message.Message.ToString());
+						System.Windows.Forms.MessageBox.Show(sqlError.Message);
 						// If the connection failed before BeginTransaction, there is nothing to
 						// roll back.
 						if (transaccion != null) transaccion.Rollback();
 						ProjectData.ClearProjectError();
 					}
-					catch (Exception ex4) {
-						ProjectData.SetProjectError(ex4);
-						Exception _message = ex4;
-						System.Windows.Forms.MessageBox.Show(_message.Message.ToString());
+					catch (Exception ex) {
+						ProjectData.SetProjectError(ex);
+						System.Windows.Forms.MessageBox.Show(ex.Message);
 						if (transaccion != null) transaccion.Rollback();
-						System.Windows.Forms.MessageBox.Show("Error al cerrar el lote. " + _message.Message.ToString());
+						System.Windows.Forms.MessageBox.Show("Error al cerrar el lote. " + ex.Message);
 						ProjectData.ClearProjectError();
 					}
 					finally {
@@ -704,8 +690,7 @@ namespace Digitalización
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception objError = ex;
-				Interaction.MsgBox(objError.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
+				Interaction.MsgBox(ex.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -728,8 +713,7 @@ namespace Digitalización
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception objError = ex;
-				Interaction.MsgBox(objError.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
+				Interaction.MsgBox(ex.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
 				ProjectData.ClearProjectError();
 			}
 
@@ -751,8 +735,7 @@ namespace Digitalización
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception objError = ex;
-				Interaction.MsgBox(objError.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
+				Interaction.MsgBox(ex.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
 				ProjectData.ClearProjectError();
 			}
 			return imagen_rota;
@@ -773,7 +756,6 @@ namespace Digitalización
 				}
 				catch (Exception ex) {
 					ProjectData.SetProjectError(ex);
-					Exception objError = ex;
 					MessageBox.Show("Falta alguno de los campos de indización.");
 					ProjectData.ClearProjectError();
 				}
@@ -798,18 +780,15 @@ namespace Digitalización
 				else {
 					frmCorreccion frm = new frmCorreccion();
 					frm.Text = frmContenedorMDI.oProyecto._CodigoProyecto + " :: " + frmContenedorMDI.oProyecto._nombreProyecto + " Usuario: " + frmContenedorMDI.oUsuario._nombre;
-					frmCorreccion _frm = frm;
-					_frm.MdiParent = Digitalización.My.MyProject.Forms.frmContenedorMDI;
-					_frm.WindowState = FormWindowState.Maximized;
-					_frm.Show();
-					_frm = null;
+					frm.MdiParent = Digitalización.My.MyProject.Forms.frmContenedorMDI;
+					frm.WindowState = FormWindowState.Maximized;
+					frm.Show();
 					this.Close();
 				}
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception _message = ex;
-				MessageBox.Show(_message.Message.ToString());
+				MessageBox.Show(ex.Message);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -993,8 +972,7 @@ namespace Digitalización
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception _message = ex;
-				MessageBox.Show(_message.Message.ToString());
+				MessageBox.Show(ex.Message);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -1086,7 +1064,6 @@ namespace Digitalización
 		{
 			string SentenciaRecortarImagen = default;
 			Process process = new Process();
-			string strparams = "0";
 			if (Operators.CompareString(@params, "0", false) == 0) {
 				// Eliminar vuelta blanco arriba y blanco abajo
 				System.Diagnostics.ProcessStartInfo startInfo = process.StartInfo;
@@ -1096,7 +1073,6 @@ namespace Digitalización
 				startInfo.WorkingDirectory = Application.StartupPath;
 				startInfo.FileName = Application.StartupPath + @"\nconvert.exe";
 				startInfo.Arguments = " -overwrite -out tiff -autocrop 40 0 0 0 \"" + nomarchivo + "\"";
-				startInfo = null;
 			}
 			else if (Operators.CompareString(@params, "1", false) == 0) {
 				// Eliminar vuelta blanco arriba 
@@ -1107,7 +1083,6 @@ namespace Digitalización
 				startInfo.WorkingDirectory = Application.StartupPath;
 				startInfo.FileName = Application.StartupPath + @"\nconvert.exe";
 				startInfo.Arguments = " -overwrite -out tiff -autocrop 100 0 0 0 \"" + nomarchivo + "\"";
-				startInfo = null;
 			}
 			else if (Operators.CompareString(@params, "2", false) == 0) {
 				// hacer margenes
@@ -1118,7 +1093,6 @@ namespace Digitalización
 				startInfo.WorkingDirectory = Application.StartupPath;
 				startInfo.FileName = Application.StartupPath + @"\nconvert.exe";
 				startInfo.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 0 0 0 -canvas 101%% 101%% center \"" + nomarchivo + "\"";
-				startInfo = null;
 			}
 			else if (Operators.CompareString(@params, "3", false) == 0) {
 				System.Diagnostics.ProcessStartInfo startInfo = process.StartInfo;
@@ -1128,7 +1102,6 @@ namespace Digitalización
 				startInfo.WorkingDirectory = Application.StartupPath;
 				startInfo.FileName = Application.StartupPath + @"\nconvert.exe";
 				startInfo.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 255 255 255 -autocrop 100 0 0 0 \"" + nomarchivo + "\"";
-				startInfo = null;
 			}
 			try {
 				process.Start();
@@ -1138,14 +1111,12 @@ namespace Digitalización
 			}
 			catch (ExecutionEngineException ex) {
 				ProjectData.SetProjectError(ex);
-				ExecutionEngineException _ex = ex;
-				System.Diagnostics.Debug.Print("Error, no se ha podido reconocer el fichero en el destino.\r" + _ex.Message.ToString());
+				System.Diagnostics.Debug.Print("Error, no se ha podido reconocer el fichero en el destino.\r" + ex.Message);
 				ProjectData.ClearProjectError();
 			}
-			catch (Exception ex2) {
-				ProjectData.SetProjectError(ex2);
-				Exception _ex = ex2;
-				System.Windows.Forms.MessageBox.Show("Error, no se ha podido reconocer el fichero en el destino.\r" + _ex.Message.ToString());
+			catch (Exception ex) {
+				ProjectData.SetProjectError(ex);
+				System.Windows.Forms.MessageBox.Show("Error, no se ha podido reconocer el fichero en el destino.\r" + ex.Message);
 				ProjectData.ClearProjectError();
 			}
 			process.Dispose();

@@ -946,7 +946,7 @@ namespace Digitalización
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1014,7 +1014,7 @@ namespace Digitalización
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1096,7 +1096,7 @@ namespace Digitalización
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1396,9 +1396,9 @@ namespace Digitalización
         {
             // The ID is compared as an ordinal string. The result is the first cell of the first
             // matching row, or null when no row matches.
-            var g = grdDocumentos.Rows.Cast<DataGridViewRow>().Where(grid => string.Equals(grid.Cells["ID"].Value.ToString(), nombre, StringComparison.Ordinal)).ToList();
-            if (g.Count > 0)
-                return g[0].Cells[0];
+            var filas = grdDocumentos.Rows.Cast<DataGridViewRow>().Where(grid => string.Equals(grid.Cells["ID"].Value.ToString(), nombre, StringComparison.Ordinal)).ToList();
+            if (filas.Count > 0)
+                return filas[0].Cells[0];
             else
             {
                 return null;
@@ -1475,7 +1475,7 @@ namespace Digitalización
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1494,7 +1494,6 @@ namespace Digitalización
         {
             string SentenciaRecortarImagen = default;
             var procceso = new Process();
-            string estado = "0";
             var startInfo = procceso.StartInfo;
             startInfo.CreateNoWindow = true;
             startInfo.UseShellExecute = false;
@@ -1504,7 +1503,6 @@ namespace Digitalización
             // Adds a 40 pixel black border, then trims edges that are within 25% of the background
             // colour. mogrify changes the file in place.
             startInfo.Arguments = " mogrify -background black -bordercolor black -border 40x40 -fuzz 25%% -trim \"" + nomarchivo + "\"";
-            startInfo = null;
             try
             {
                 procceso.Start();
@@ -1513,11 +1511,11 @@ namespace Digitalización
             }
             catch (ExecutionEngineException ex)
             {
-                Debug.Print("Error,no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message.ToString());
+                Debug.Print("Error,no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message);
             }
             catch (Exception ex)
             {
-                MessageBox.Show("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message.ToString());
+                MessageBox.Show("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message);
             }
             procceso.Dispose();
 

@@ -105,9 +105,8 @@ namespace Digitalización {
 		}
 		catch (System.Exception ex) {
 			ProjectData.SetProjectError(ex);
-			Exception e = ex;
 			validar = (("Sucedió un error no controlado al validar el dni. ERROR: " 
-						+ e.Message));
+						+ ex.Message));
 			ProjectData.ClearProjectError();
 		}
 		finally {
@@ -135,7 +134,6 @@ namespace Digitalización {
 		}
 		catch (System.Exception ex) {
 			ProjectData.SetProjectError(ex);
-			Exception e = ex;
 			letranif = "";
 			ProjectData.ClearProjectError();
 		}
