@@ -135,25 +135,25 @@ namespace Digitalización
 				ListView1.Items.Clear();
                 foreach (DataRow fila in LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ObtenerListadoIndizacionPrimerDoc(Digitalización.My.MySettingsProperty.Settings.separadorCaratula, "documentos", "iddocumento,idlote,pagina,nomarchivotif,NExpediente,Instancia,Texto,numhistoria,isnull(eliminada,0) as eliminada, isnull(indizado,0) as indizado,isnull(incidencia,0) as incidencia", "idlote", Digitalización.frmContenedorMDI.oLote._idlote, Digitalización.frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, "Pagina").Rows)
 				{
-					ListViewItem listViewItem2 = new ListViewItem(fila["idDocumento"].ToString());
-                    listViewItem2.SubItems.Add(fila["idLote"].ToString()).Name = "idLote";
-					listViewItem2.SubItems.Add(fila["pagina"].ToString()).Name = "pagina";
-					listViewItem2.SubItems.Add(fila["NExpediente"].ToString()).Name = "NExpediente";
-					listViewItem2.SubItems.Add(fila["Texto"].ToString()).Name = "Texto";
-					listViewItem2.SubItems.Add(fila["nomArchivoTIF"].ToString()).Name = "nomArchivoTIF";
-					listViewItem2.SubItems.Add(fila["Incidencia"].ToString()).Name = "Incidencia";
-					listViewItem2.SubItems.Add(fila["indizado"].ToString()).Name = "Indizado";
-					listViewItem2.SubItems.Add(fila["eliminada"].ToString()).Name = "Eliminada";
+					ListViewItem listViewItem = new ListViewItem(fila["idDocumento"].ToString());
+                    listViewItem.SubItems.Add(fila["idLote"].ToString()).Name = "idLote";
+					listViewItem.SubItems.Add(fila["pagina"].ToString()).Name = "pagina";
+					listViewItem.SubItems.Add(fila["NExpediente"].ToString()).Name = "NExpediente";
+					listViewItem.SubItems.Add(fila["Texto"].ToString()).Name = "Texto";
+					listViewItem.SubItems.Add(fila["nomArchivoTIF"].ToString()).Name = "nomArchivoTIF";
+					listViewItem.SubItems.Add(fila["Incidencia"].ToString()).Name = "Incidencia";
+					listViewItem.SubItems.Add(fila["indizado"].ToString()).Name = "Indizado";
+					listViewItem.SubItems.Add(fila["eliminada"].ToString()).Name = "Eliminada";
 					if (Operators.ConditionalCompareObjectEqual(fila["Indizado"], 1, false)) {
-						ListView1.Items.Add(listViewItem2).BackColor = System.Drawing.Color.LightBlue;
+						ListView1.Items.Add(listViewItem).BackColor = System.Drawing.Color.LightBlue;
 					} else {
-						ListView1.Items.Add(listViewItem2).BackColor = System.Drawing.Color.GreenYellow;
+						ListView1.Items.Add(listViewItem).BackColor = System.Drawing.Color.GreenYellow;
 					}
 					if (Operators.ConditionalCompareObjectEqual(fila["Incidencia"], 1, false)) {
-						listViewItem2.BackColor = System.Drawing.Color.Red;
+						listViewItem.BackColor = System.Drawing.Color.Red;
 					}
 					if (Operators.ConditionalCompareObjectEqual(fila["Eliminada"], 1, false)) {
-						listViewItem2.BackColor = System.Drawing.Color.DarkBlue;
+						listViewItem.BackColor = System.Drawing.Color.DarkBlue;
 					}
 				}
 				ListView1.SelectedItems.Clear();
@@ -167,7 +167,7 @@ namespace Digitalización
                     ListView1.Items[indice - 1].Selected = true;
                     ListView1.Items[indice - 1].EnsureVisible();
                 }
-			} catch (Exception ex2) {
+			} catch (Exception ex) {
 				MessageBox.Show("Error al actualizar el listado");
 			}
 		}
@@ -179,37 +179,37 @@ namespace Digitalización
                 ListView1.Items.Clear();
                 foreach (DataRow fila in LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ObtenerListadoIndizacion("documentos", "iddocumento,idlote,pagina,nomarchivotif,isnull(tipodocumento,0) as tipodocumento,numicu,codserviciopaed,nombre as tipoepisodiopaed,numhistoria,fechainicio,fechaTermino,isnull(eliminada,0) as eliminada, isnull(indizado,0) as indizado,isnull(incidencia,0) as incidencia,servicio, fechadocumento", "idlote", Digitalización.frmContenedorMDI.oLote._idlote, Digitalización.frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, "Pagina").Rows)
                 {
-                    ListViewItem listViewItem2 = new ListViewItem(fila["idDocumento"].ToString());
-                    listViewItem2.SubItems.Add(fila["idLote"].ToString()).Name = "idLote";
-                    listViewItem2.SubItems.Add(fila["pagina"].ToString()).Name = "pagina";
-                    listViewItem2.SubItems.Add(fila["nomArchivoTIF"].ToString()).Name = "nomArchivoTIF";
-                    listViewItem2.SubItems.Add(fila["numHistoria"].ToString()).Name = "numHistoria";
-                    listViewItem2.SubItems.Add(fila["fechainicio"].ToString()).Name = "fechainicio";
-                    listViewItem2.SubItems.Add(fila["fechaTermino"].ToString()).Name = "fechaTermino";
-                    listViewItem2.SubItems.Add(fila["codservicioDRASARIX"].ToString()).Name = "codservicioDRASARIX";
-                    listViewItem2.SubItems.Add(fila["TipoEpisodioDRASARIX"].ToString()).Name = "TipoEpisodioDRASARIX";
-                    listViewItem2.SubItems.Add(fila["Numicu"].ToString()).Name = "Numicu";
-                    listViewItem2.SubItems.Add(fila["tipodocumento"].ToString()).Name = "tipodocumento";
-                    listViewItem2.SubItems.Add(fila["Incidencia"].ToString()).Name = "Incidencia";
-                    listViewItem2.SubItems.Add(fila["indizado"].ToString()).Name = "Indizado";
-                    listViewItem2.SubItems.Add(fila["eliminada"].ToString()).Name = "Eliminada";
-                    listViewItem2.SubItems.Add(fila["servicio"].ToString()).Name = "servicio";
-                    listViewItem2.SubItems.Add(fila["fechadocumento"].ToString()).Name = "fechadocumento";
+                    ListViewItem listViewItem = new ListViewItem(fila["idDocumento"].ToString());
+                    listViewItem.SubItems.Add(fila["idLote"].ToString()).Name = "idLote";
+                    listViewItem.SubItems.Add(fila["pagina"].ToString()).Name = "pagina";
+                    listViewItem.SubItems.Add(fila["nomArchivoTIF"].ToString()).Name = "nomArchivoTIF";
+                    listViewItem.SubItems.Add(fila["numHistoria"].ToString()).Name = "numHistoria";
+                    listViewItem.SubItems.Add(fila["fechainicio"].ToString()).Name = "fechainicio";
+                    listViewItem.SubItems.Add(fila["fechaTermino"].ToString()).Name = "fechaTermino";
+                    listViewItem.SubItems.Add(fila["codservicioDRASARIX"].ToString()).Name = "codservicioDRASARIX";
+                    listViewItem.SubItems.Add(fila["TipoEpisodioDRASARIX"].ToString()).Name = "TipoEpisodioDRASARIX";
+                    listViewItem.SubItems.Add(fila["Numicu"].ToString()).Name = "Numicu";
+                    listViewItem.SubItems.Add(fila["tipodocumento"].ToString()).Name = "tipodocumento";
+                    listViewItem.SubItems.Add(fila["Incidencia"].ToString()).Name = "Incidencia";
+                    listViewItem.SubItems.Add(fila["indizado"].ToString()).Name = "Indizado";
+                    listViewItem.SubItems.Add(fila["eliminada"].ToString()).Name = "Eliminada";
+                    listViewItem.SubItems.Add(fila["servicio"].ToString()).Name = "servicio";
+                    listViewItem.SubItems.Add(fila["fechadocumento"].ToString()).Name = "fechadocumento";
                     if (Operators.ConditionalCompareObjectEqual(fila["Indizado"], 1, false))
                     {
-                        ListView1.Items.Add(listViewItem2).BackColor = System.Drawing.Color.LightBlue;
+                        ListView1.Items.Add(listViewItem).BackColor = System.Drawing.Color.LightBlue;
                     }
                     else
                     {
-                        ListView1.Items.Add(listViewItem2).BackColor = System.Drawing.Color.GreenYellow;
+                        ListView1.Items.Add(listViewItem).BackColor = System.Drawing.Color.GreenYellow;
                     }
                     if (Operators.ConditionalCompareObjectEqual(fila["Incidencia"], 1, false))
                     {
-                        listViewItem2.BackColor = System.Drawing.Color.Red;
+                        listViewItem.BackColor = System.Drawing.Color.Red;
                     }
                     if (Operators.ConditionalCompareObjectEqual(fila["Eliminada"], 1, false))
                     {
-                        listViewItem2.BackColor = System.Drawing.Color.DarkBlue;
+                        listViewItem.BackColor = System.Drawing.Color.DarkBlue;
                     }
                 }
                 ListView1.SelectedItems.Clear();
@@ -224,7 +224,7 @@ namespace Digitalización
                     ListView1.Items[indice - 1].EnsureVisible();
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
                 MessageBox.Show("Error al actualizar el listado");
             }
