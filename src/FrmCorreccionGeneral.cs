@@ -587,14 +587,14 @@ namespace Digitalización
 
         public frmcorreccionGeneral()
         {
-            Load += frmIndizacionEpidemiologia_Load;
-            FormClosing += frmIndizacionGeneral_FormClosing;
+            Load += frmcorreccionGeneral_Load;
+            FormClosing += frmcorreccionGeneral_FormClosing;
             InitializeComponent();
             rutaImagenes = LibreriaCadenaProduccion.Datos.Produccion.clsAccesoDatosProduccion.ObtenerRutaImagenes(frmContenedorMDI.oProyecto._CodigoProyecto, frmContenedorMDI.oLote._idlote, global::Digitalización.My.MySettings.Default.cadenaConexion);
             CtrlIndizacionEpidemiologia1.agregarInstancia(this);
         }
 
-        private void frmIndizacionEpidemiologia_Load(object sender, EventArgs e)
+        private void frmcorreccionGeneral_Load(object sender, EventArgs e)
         {
             this.inicializarAleatorios();
             this.inicializarListView();
@@ -1255,7 +1255,7 @@ namespace Digitalización
             RichTextBox1 = richtextboxtemporal;
         }
 
-        private void frmIndizacionGeneral_FormClosing(object sender, FormClosingEventArgs e)
+        private void frmcorreccionGeneral_FormClosing(object sender, FormClosingEventArgs e)
         {
             escribirFinSesion();
             string nombre = this.rutaImagenes + @"\indizacion" + frmContenedorMDI.oUsuario._login + Strings.Replace(DateTime.Now.ToShortDateString(), "/", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary) + Strings.Replace(DateTime.Now.ToLongTimeString(), ":", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary) + ".rtf";

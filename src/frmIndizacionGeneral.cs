@@ -17,7 +17,7 @@ namespace Digitalización
 		public string rutaImagen;
 		public frmIndizacionGeneral()
 		{
-			Load += frmIndizacionEpidemiologia_Load;
+			Load += frmIndizacionGeneral_Load;
 			FormClosing += frmIndizacionGeneral_FormClosing;
 			Resize += frmIndizacionGeneral_Resize;
 			InitializeComponent();
@@ -27,7 +27,7 @@ namespace Digitalización
             CtrlIndizacionEpidemiologia.agregarInstancia(this);
 		}
 		
-		private void frmIndizacionEpidemiologia_Load(object sender, System.EventArgs e)
+		private void frmIndizacionGeneral_Load(object sender, System.EventArgs e)
 		{
 			CtrlIndizacionEpidemiologia.cantExp.Text = "Cant. Expedientes : " + ListView1.Items.Count;
 			this.Text = this.Text + "- " + Digitalización.frmContenedorMDI.oLote._nombreCompleto;

@@ -114,28 +114,28 @@ namespace Digitalización
             {
                 // The grid setter moves all four handlers together. Any new grid event has to be
                 // added to both the detach and the attach blocks.
-                DataGridViewRowPrePaintEventHandler val = DataGridView1_RowPrePaint;
-                KeyEventHandler val1 = grdDocumentos_KeyDown;
-                MouseEventHandler val2 = grdDocumentos_MouseClick;
-                DataGridViewCellEventHandler val3 = grdDocumentos_CellContentClick;
+                DataGridViewRowPrePaintEventHandler rowPrePaint = DataGridView1_RowPrePaint;
+                KeyEventHandler keyDown = grdDocumentos_KeyDown;
+                MouseEventHandler mouseClick = grdDocumentos_MouseClick;
+                DataGridViewCellEventHandler cellContentClick = grdDocumentos_CellContentClick;
                 var withEvents = _grdDocumentos;
 
                 if (withEvents != null)
                 {
-                    withEvents.RowPrePaint -= val;
-                    withEvents.KeyDown -= val1;
-                    withEvents.MouseClick -= val2;
-                    withEvents.CellContentClick -= val3;
+                    withEvents.RowPrePaint -= rowPrePaint;
+                    withEvents.KeyDown -= keyDown;
+                    withEvents.MouseClick -= mouseClick;
+                    withEvents.CellContentClick -= cellContentClick;
                 }
 
                 _grdDocumentos = value;
                 withEvents = _grdDocumentos;
                 if (withEvents != null)
                 {
-                    withEvents.RowPrePaint += val;
-                    withEvents.KeyDown += val1;
-                    withEvents.MouseClick += val2;
-                    withEvents.CellContentClick += val3;
+                    withEvents.RowPrePaint += rowPrePaint;
+                    withEvents.KeyDown += keyDown;
+                    withEvents.MouseClick += mouseClick;
+                    withEvents.CellContentClick += cellContentClick;
                 }
             }
         }
