@@ -963,7 +963,7 @@ namespace Digitalización
 				{
 					MessageBox.Show("El lote se ha cerrado correctamente");
 					frmContenedorMDI.oDocumento = null;
-					frmContenedorMDI.oFuncionAplicacion = 0;
+					frmContenedorMDI.oFuncionAplicacion = frmContenedorMDI.Accion.INICIAL;
 					frmContenedorMDI.oLote = null;
 					frmContenedorMDI.oProyecto = null;
 					frmContenedorMDI.numeroHojaMaxima = 0;

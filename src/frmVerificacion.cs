@@ -1465,7 +1465,7 @@ namespace Digitalización
                 if (!Information.IsNothing(frmContenedorMDI.oDocumento))
                     frmContenedorMDI.oDocumento = null;
                 if (!Information.IsNothing(frmContenedorMDI.oFuncionAplicacion))
-                    frmContenedorMDI.oFuncionAplicacion = 0;
+                    frmContenedorMDI.oFuncionAplicacion = frmContenedorMDI.Accion.INICIAL;
                 if (!Information.IsNothing(frmContenedorMDI.oLote))
                     frmContenedorMDI.oLote = null;
                 if (!Information.IsNothing(frmContenedorMDI.oProyecto))
