@@ -70,7 +70,7 @@ namespace Digitalización
         {
         }
 
-        private void ctrlIndizacionAdmon_Load(object sender, EventArgs e)
+        private void ctrlIndizacionEpidemiologia_Load(object sender, EventArgs e)
         {
             // CalcularEpi is reset to "0" each time the control loads.
             this.CalcularEpi = "0";

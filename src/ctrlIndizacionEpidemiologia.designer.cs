@@ -20,8 +20,8 @@ namespace Digitalización
         private GroupBox _GroupBox1;
         [AccessedThroughProperty("txtExpediente")]
         private TextBox _txtExpediente;
-        [AccessedThroughProperty("lblPrisatia")]
-        private Label _lblPrisatia;
+        [AccessedThroughProperty("lblExpediente")]
+        private Label _lblExpediente;
         [AccessedThroughProperty("Label1")]
         private Label _Label1;
         [AccessedThroughProperty("pnlCambio")]
@@ -47,7 +47,7 @@ namespace Digitalización
 
         public ctrlIndizacionEpidemiologia()
         {
-            base.Load += new EventHandler(this.ctrlIndizacionAdmon_Load);
+            base.Load += new EventHandler(this.ctrlIndizacionEpidemiologia_Load);
             this.dicServicioArea = new Dictionary<int, int>();
             this.arrayTipoDoc = new ArrayList();
             this.InitializeComponent();
@@ -81,7 +81,7 @@ namespace Digitalización
             this.pnlCambio = new Panel();
             this.Label1 = new Label();
             this.txtExpediente = new TextBox();
-            this.lblPrisatia = new Label();
+            this.lblExpediente = new Label();
             this.GroupBox1.SuspendLayout();
             base.SuspendLayout();
             this.GroupBox1.Controls.Add(this.cantExp);
@@ -92,101 +92,101 @@ namespace Digitalización
             this.GroupBox1.Controls.Add(this.pnlCambio);
             this.GroupBox1.Controls.Add(this.Label1);
             this.GroupBox1.Controls.Add(this.txtExpediente);
-            this.GroupBox1.Controls.Add(this.lblPrisatia);
+            this.GroupBox1.Controls.Add(this.lblExpediente);
             this.GroupBox1.Dock = DockStyle.Fill;
             this.GroupBox1.Location = new Point(0, 0);
             this.GroupBox1.Margin = new Padding(4);
             this.GroupBox1.Name = "GroupBox1";
             this.GroupBox1.Padding = new Padding(4);
-            this.GroupBox1.Size = new Size(0x2bb, 0x191);
-            this.GroupBox1.TabIndex = 0x94;
+            this.GroupBox1.Size = new Size(699, 401);
+            this.GroupBox1.TabIndex = 148;
             this.GroupBox1.TabStop = false;
             this.GroupBox1.Text = "Indizacion";
             this.cantExp.AutoSize = true;
-            this.cantExp.Location = new Point(0x1b2, 0x25);
+            this.cantExp.Location = new Point(434, 37);
             this.cantExp.Name = "cantExp";
-            this.cantExp.Size = new Size(0x8a, 0x11);
-            this.cantExp.TabIndex = 0xcc;
+            this.cantExp.Size = new Size(138, 17);
+            this.cantExp.TabIndex = 204;
             this.cantExp.Text = "Cant. Expedientes :  ";
             this.ListBox1.FormattingEnabled = true;
-            this.ListBox1.ItemHeight = 0x10;
-            this.ListBox1.Location = new Point(0x9d, 0x52);
+            this.ListBox1.ItemHeight = 16;
+            this.ListBox1.Location = new Point(157, 82);
             this.ListBox1.Name = "ListBox1";
-            this.ListBox1.Size = new Size(0x171, 0x44);
-            this.ListBox1.TabIndex = 0xcb;
+            this.ListBox1.Size = new Size(369, 68);
+            this.ListBox1.TabIndex = 203;
             this.Label4.AutoSize = true;
             this.Label4.BackColor = Color.Transparent;
             this.Label4.Cursor = Cursors.Default;
             this.Label4.ForeColor = SystemColors.ControlText;
-            this.Label4.Location = new Point(0x48, 0x55);
+            this.Label4.Location = new Point(72, 85);
             this.Label4.Margin = new Padding(4, 0, 4, 0);
             this.Label4.Name = "Label4";
             this.Label4.RightToLeft = RightToLeft.No;
-            this.Label4.Size = new Size(0x2f, 0x11);
-            this.Label4.TabIndex = 0xca;
+            this.Label4.Size = new Size(47, 17);
+            this.Label4.TabIndex = 202;
             this.Label4.Text = "Texto:";
             this.txtTexto.AcceptsReturn = true;
             this.txtTexto.BackColor = Color.White;
             this.txtTexto.Cursor = Cursors.IBeam;
             this.txtTexto.ForeColor = SystemColors.WindowText;
-            this.txtTexto.Location = new Point(0x9d, 160);
+            this.txtTexto.Location = new Point(157, 160);
             this.txtTexto.Margin = new Padding(4);
             this.txtTexto.MaxLength = 0;
             this.txtTexto.Multiline = true;
             this.txtTexto.Name = "txtTexto";
             this.txtTexto.RightToLeft = RightToLeft.No;
             this.txtTexto.ScrollBars = ScrollBars.Vertical;
-            this.txtTexto.Size = new Size(0x171, 0x20);
+            this.txtTexto.Size = new Size(369, 32);
             this.txtTexto.TabIndex = 3;
             this.lblpagina.AutoSize = true;
-            this.lblpagina.Location = new Point(0x1bb, 0x13);
+            this.lblpagina.Location = new Point(443, 19);
             this.lblpagina.Margin = new Padding(4, 0, 4, 0);
             this.lblpagina.Name = "lblpagina";
-            this.lblpagina.Size = new Size(0x33, 0x11);
-            this.lblpagina.TabIndex = 0xc7;
+            this.lblpagina.Size = new Size(51, 17);
+            this.lblpagina.TabIndex = 199;
             this.lblpagina.Text = "Label3";
             this.pnlCambio.BackColor = Color.Lime;
-            this.pnlCambio.Location = new Point(0x13, 0x52);
+            this.pnlCambio.Location = new Point(19, 82);
             this.pnlCambio.Margin = new Padding(4);
             this.pnlCambio.Name = "pnlCambio";
-            this.pnlCambio.Size = new Size(0x15, 0x19);
+            this.pnlCambio.Size = new Size(21, 25);
             this.pnlCambio.TabIndex = 190;
             this.pnlCambio.Visible = false;
             this.Label1.AutoSize = true;
-            this.Label1.Location = new Point(620, 0x51);
+            this.Label1.Location = new Point(620, 81);
             this.Label1.Margin = new Padding(4, 0, 4, 0);
             this.Label1.Name = "Label1";
-            this.Label1.Size = new Size(12, 0x11);
-            this.Label1.TabIndex = 0xb5;
+            this.Label1.Size = new Size(12, 17);
+            this.Label1.TabIndex = 181;
             this.Label1.Text = " ";
             this.txtExpediente.AcceptsReturn = true;
             this.txtExpediente.BackColor = Color.White;
             this.txtExpediente.Cursor = Cursors.IBeam;
             this.txtExpediente.ForeColor = SystemColors.WindowText;
-            this.txtExpediente.Location = new Point(0x9d, 0x20);
+            this.txtExpediente.Location = new Point(157, 32);
             this.txtExpediente.Margin = new Padding(4);
             this.txtExpediente.MaxLength = 0;
             this.txtExpediente.Name = "txtExpediente";
             this.txtExpediente.RightToLeft = RightToLeft.No;
-            this.txtExpediente.Size = new Size(0xe0, 0x16);
+            this.txtExpediente.Size = new Size(224, 22);
             this.txtExpediente.TabIndex = 1;
-            this.lblPrisatia.AutoSize = true;
-            this.lblPrisatia.BackColor = Color.Transparent;
-            this.lblPrisatia.Cursor = Cursors.Default;
-            this.lblPrisatia.ForeColor = SystemColors.ControlText;
-            this.lblPrisatia.Location = new Point(0x48, 0x24);
-            this.lblPrisatia.Margin = new Padding(4, 0, 4, 0);
-            this.lblPrisatia.Name = "lblPrisatia";
-            this.lblPrisatia.RightToLeft = RightToLeft.No;
-            this.lblPrisatia.Size = new Size(0x52, 0x11);
-            this.lblPrisatia.TabIndex = 0xa7;
-            this.lblPrisatia.Text = "Expediente:";
+            this.lblExpediente.AutoSize = true;
+            this.lblExpediente.BackColor = Color.Transparent;
+            this.lblExpediente.Cursor = Cursors.Default;
+            this.lblExpediente.ForeColor = SystemColors.ControlText;
+            this.lblExpediente.Location = new Point(72, 36);
+            this.lblExpediente.Margin = new Padding(4, 0, 4, 0);
+            this.lblExpediente.Name = "lblExpediente";
+            this.lblExpediente.RightToLeft = RightToLeft.No;
+            this.lblExpediente.Size = new Size(82, 17);
+            this.lblExpediente.TabIndex = 167;
+            this.lblExpediente.Text = "Expediente:";
             base.AutoScaleDimensions = new SizeF(8f, 16f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.Controls.Add(this.GroupBox1);
             base.Margin = new Padding(4);
             base.Name = "ctrlIndizacionEpidemiologia";
-            base.Size = new Size(0x2bb, 0x191);
+            base.Size = new Size(699, 401);
             this.GroupBox1.ResumeLayout(false);
             this.GroupBox1.PerformLayout();
             base.ResumeLayout(false);
@@ -216,35 +216,35 @@ namespace Digitalización
             [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
             set
             {
-                KeyPressEventHandler handler = new KeyPressEventHandler(this.txtExpediente_KeyPress);
-                EventHandler handler2 = new EventHandler(this.txtExpediente_TextChanged);
+                KeyPressEventHandler keyPress = new KeyPressEventHandler(this.txtExpediente_KeyPress);
+                EventHandler textChanged = new EventHandler(this.txtExpediente_TextChanged);
                 TextBox textBox = this._txtExpediente;
                 if (textBox != null)
                 {
-                    textBox.KeyPress -= handler;
-                    textBox.TextChanged -= handler2;
+                    textBox.KeyPress -= keyPress;
+                    textBox.TextChanged -= textChanged;
                 }
                 this._txtExpediente = value;
                 textBox = this._txtExpediente;
                 if (textBox != null)
                 {
-                    textBox.KeyPress += handler;
-                    textBox.TextChanged += handler2;
+                    textBox.KeyPress += keyPress;
+                    textBox.TextChanged += textChanged;
                 }
             }
         }
 
-        public virtual Label lblPrisatia
+        public virtual Label lblExpediente
         {
             [CompilerGenerated]
             get
             {
-                return this._lblPrisatia;
+                return this._lblExpediente;
             }
             [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
             set
             {
-                this._lblPrisatia = value;
+                this._lblExpediente = value;
             }
         }
 
