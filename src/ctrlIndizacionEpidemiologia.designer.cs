@@ -194,12 +194,11 @@ namespace Digitalización
 
         internal virtual GroupBox GroupBox1
         {
-            [CompilerGenerated]
             get
             {
                 return this._GroupBox1;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 this._GroupBox1 = value;
@@ -208,12 +207,11 @@ namespace Digitalización
 
         public virtual TextBox txtExpediente
         {
-            [CompilerGenerated]
             get
             {
                 return this._txtExpediente;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 KeyPressEventHandler keyPress = new KeyPressEventHandler(this.txtExpediente_KeyPress);
@@ -236,12 +234,11 @@ namespace Digitalización
 
         public virtual Label lblExpediente
         {
-            [CompilerGenerated]
             get
             {
                 return this._lblExpediente;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 this._lblExpediente = value;
@@ -250,12 +247,11 @@ namespace Digitalización
 
         internal virtual Label Label1
         {
-            [CompilerGenerated]
             get
             {
                 return this._Label1;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 this._Label1 = value;
@@ -264,12 +260,11 @@ namespace Digitalización
 
         internal virtual Panel pnlCambio
         {
-            [CompilerGenerated]
             get
             {
                 return this._pnlCambio;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 this._pnlCambio = value;
@@ -278,12 +273,11 @@ namespace Digitalización
 
         internal virtual Label lblpagina
         {
-            [CompilerGenerated]
             get
             {
                 return this._lblpagina;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 this._lblpagina = value;
@@ -292,12 +286,11 @@ namespace Digitalización
 
         public virtual TextBox txtTexto
         {
-            [CompilerGenerated]
             get
             {
                 return this._txtTexto;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 KeyPressEventHandler handler = new KeyPressEventHandler(this.txtTexto_KeyPress);
@@ -317,12 +310,11 @@ namespace Digitalización
 
         public virtual Label Label4
         {
-            [CompilerGenerated]
             get
             {
                 return this._Label4;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 this._Label4 = value;
@@ -331,12 +323,11 @@ namespace Digitalización
 
         internal virtual ListBox ListBox1
         {
-            [CompilerGenerated]
             get
             {
                 return this._ListBox1;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 this._ListBox1 = value;
@@ -345,12 +336,11 @@ namespace Digitalización
 
         internal virtual Label cantExp
         {
-            [CompilerGenerated]
             get
             {
                 return this._cantExp;
             }
-            [MethodImpl(MethodImplOptions.Synchronized), CompilerGenerated]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
                 this._cantExp = value;
