@@ -49,8 +49,8 @@ namespace Digitalización
         private LibreriaCadenaProduccion.Controles.Botones.CtrlBotonGrande _CtrlBotonGrande1;
         [AccessedThroughProperty("ImgEditLupa")]
         private AxImgeditLibCtl.AxImgEdit _ImgEditLupa;
-        [AccessedThroughProperty("CtrlIndizacionEpidemiologia1")]
-        private ctrlCorreccionIndizacion _CtrlIndizacionEpidemiologia1;
+        [AccessedThroughProperty("CtrlCorreccionIndizacion1")]
+        private ctrlCorreccionIndizacion _CtrlCorreccionIndizacion1;
         [AccessedThroughProperty("ListView1")]
         private ListView _ListView1;
         [AccessedThroughProperty("idDocumento")]
@@ -127,7 +127,7 @@ namespace Digitalización
             Button2 = new Button();
             cmbRetroceso = new Button();
             cmbAvance = new Button();
-            CtrlIndizacionEpidemiologia1 = new ctrlCorreccionIndizacion();
+            CtrlCorreccionIndizacion1 = new ctrlCorreccionIndizacion();
             IMGeditPrincipal = new AxImgeditLibCtl.AxImgEdit();
             GroupBox2 = new GroupBox();
             CtrlBotonGrande1 = new LibreriaCadenaProduccion.Controles.Botones.CtrlBotonGrande();
@@ -267,14 +267,14 @@ namespace Digitalización
             cmbAvance.Text = ">";
             cmbAvance.UseVisualStyleBackColor = true;
             // 
-            // CtrlIndizacionEpidemiologia1
+            // CtrlCorreccionIndizacion1
             // 
-            CtrlIndizacionEpidemiologia1.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
-            CtrlIndizacionEpidemiologia1.Location = new Point(635, 15);
-            CtrlIndizacionEpidemiologia1.Margin = new Padding(5);
-            CtrlIndizacionEpidemiologia1.Name = "CtrlIndizacionEpidemiologia1";
-            CtrlIndizacionEpidemiologia1.Size = new Size(711, 480);
-            CtrlIndizacionEpidemiologia1.TabIndex = 0;
+            CtrlCorreccionIndizacion1.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            CtrlCorreccionIndizacion1.Location = new Point(635, 15);
+            CtrlCorreccionIndizacion1.Margin = new Padding(5);
+            CtrlCorreccionIndizacion1.Name = "CtrlCorreccionIndizacion1";
+            CtrlCorreccionIndizacion1.Size = new Size(711, 480);
+            CtrlCorreccionIndizacion1.TabIndex = 0;
 
 
             // 
@@ -288,7 +288,7 @@ namespace Digitalización
             Controls.Add(Button2);
             Controls.Add(RichTextBox1);
             Controls.Add(ListView1);
-            Controls.Add(CtrlIndizacionEpidemiologia1);
+            Controls.Add(CtrlCorreccionIndizacion1);
             Controls.Add(ImgEditLupa);
             Controls.Add(GroupBox2);
             Controls.Add(PictureBox2);
@@ -363,21 +363,21 @@ namespace Digitalización
             set => _ImgEditLupa = value;
         }
 
-        internal virtual ctrlCorreccionIndizacion CtrlIndizacionEpidemiologia1
+        internal virtual ctrlCorreccionIndizacion CtrlCorreccionIndizacion1
         {
-            get => _CtrlIndizacionEpidemiologia1;
+            get => _CtrlCorreccionIndizacion1;
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                if (_CtrlIndizacionEpidemiologia1 != null)
+                if (_CtrlCorreccionIndizacion1 != null)
                 {
-                    _CtrlIndizacionEpidemiologia1.Load -= CtrlIndizacionEpidemiologia1_Load;
+                    _CtrlCorreccionIndizacion1.Load -= CtrlCorreccionIndizacion1_Load;
                 }
 
-                _CtrlIndizacionEpidemiologia1 = value;
-                if (_CtrlIndizacionEpidemiologia1 != null)
+                _CtrlCorreccionIndizacion1 = value;
+                if (_CtrlCorreccionIndizacion1 != null)
                 {
-                    _CtrlIndizacionEpidemiologia1.Load += CtrlIndizacionEpidemiologia1_Load;
+                    _CtrlCorreccionIndizacion1.Load += CtrlCorreccionIndizacion1_Load;
                 }
             }
         }
@@ -591,7 +591,7 @@ namespace Digitalización
             FormClosing += frmcorreccionGeneral_FormClosing;
             InitializeComponent();
             rutaImagenes = LibreriaCadenaProduccion.Datos.Produccion.clsAccesoDatosProduccion.ObtenerRutaImagenes(frmContenedorMDI.oProyecto._CodigoProyecto, frmContenedorMDI.oLote._idlote, global::Digitalización.My.MySettings.Default.cadenaConexion);
-            CtrlIndizacionEpidemiologia1.agregarInstancia(this);
+            CtrlCorreccionIndizacion1.agregarInstancia(this);
         }
 
         private void frmcorreccionGeneral_Load(object sender, EventArgs e)
@@ -775,7 +775,7 @@ namespace Digitalización
                 }
 
                 this.indice = contador;
-                this.CtrlIndizacionEpidemiologia1.lblpagina.Text = (indice + 1).ToString();
+                this.CtrlCorreccionIndizacion1.lblpagina.Text = (indice + 1).ToString();
                 string ruta = this.rutaImagenes + "\\" + ListView1.Items[indice].SubItems["nomArchivoTIF"].Text;
                 AxImgeditLibCtl.AxImgEdit IMGeditPrincipal = this.IMGeditPrincipal;
                 AxImgeditLibCtl.AxImgEdit ImgEditLupa = this.ImgEditLupa;
@@ -865,17 +865,17 @@ namespace Digitalización
                 string sql = "SELECT dc.idlote as id_lote,dc.pagina,dc.NumHistoria as NHC,(select TOP 1 NOMBRE from fip where numhistoria=dc.numhistoria) as nombre,(select TOP 1 APELLIDO1 from fip where numhistoria=dc.numhistoria) as APELLIDO1,(select TOP 1 APELLIDO2 from fip where numhistoria=dc.numhistoria) as APELLIDO2,dc.NomArchivoTIF as NomArchivo, isnull(dc.girado,'0') girado,dc.VerificadoDigi,isnull(dc.Incidencia ,'0') Incidencia,isnull(dc.CorregidoDigi ,'0') Corregida,dc.iddocumento as ID,isnull(dc.BarcodeDet,0) BarcodeDet, isnull(dc.CorregidoDigi ,'0') CorregidoDigi, ti.idincidencia as codigo,Isnull(ti.idincidencia,'0') as ID_incidencia from DOCUMENTOS dc LEFT OUTER JOIN DOCUMENTOSINCIDENCIAS di ON dc.IdDocumento = di.IdDocumento LEFT OUTER JOIN TIPOSINCIDENCIAS ti ON di.IdIncidencia = ti.IdIncidencia AND ti.tipo = 'DIGI' WHERE     (dc.idlote = " + frmContenedorMDI.oLote._idlote + ") ORDER BY dc.pagina asc ";
                 tabla = LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ejecutarSQLDirecta(sql, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto).Tables[0];
                 DataRow actual = tabla.Select("ID = " + ListView1.Items[indice].SubItems[0].Text)[0];
-                this.CtrlIndizacionEpidemiologia1.txtPaciente.Text = actual[3] + " " + actual[4] + " " + actual[5];
+                this.CtrlCorreccionIndizacion1.txtPaciente.Text = actual[3] + " " + actual[4] + " " + actual[5];
                 if (guardarRegistro())
                 {
                     this.indice += 1;
-                    this.CtrlIndizacionEpidemiologia1.lblpagina.Text = (indice + 1).ToString();
+                    this.CtrlCorreccionIndizacion1.lblpagina.Text = (indice + 1).ToString();
                     this.actualizarDatosListView();
                     // primero mirar que el numero de items es el mismo que el indice sino 
                     if (ListView1.Items.Count == indice)
                     {
                         this.indice -= 1;
-                        this.CtrlIndizacionEpidemiologia1.lblpagina.Text = (indice + 1).ToString();
+                        this.CtrlCorreccionIndizacion1.lblpagina.Text = (indice + 1).ToString();
                         MessageBox.Show("Fin del lote");
                     }
                     else
@@ -909,7 +909,7 @@ namespace Digitalización
             {
                 this.actualizarDatosListView();
                 this.indice -= 1;
-                this.CtrlIndizacionEpidemiologia1.lblpagina.Text = (indice + 1).ToString();
+                this.CtrlCorreccionIndizacion1.lblpagina.Text = (indice + 1).ToString();
                 if (Conversions.ToDouble(ListView1.Items[indice].SubItems["Eliminada"].Text) == 1d)
                     this.subirArriba();
                 else
@@ -963,71 +963,71 @@ namespace Digitalización
                 }
 
                 // generando sql con cambios y recogiendo cambios para enviarlos a la tabla de auditoria
-                if (CtrlIndizacionEpidemiologia1.txtNumHistoria.Text != ListView1.Items[indice].SubItems["Numhistoria"].Text)
+                if (CtrlCorreccionIndizacion1.txtNumHistoria.Text != ListView1.Items[indice].SubItems["Numhistoria"].Text)
                 {
-                    campos = campos + " NumHistoria='" + CtrlIndizacionEpidemiologia1.txtNumHistoria.Text.Replace("'", "''") + "'";
+                    campos = campos + " NumHistoria='" + CtrlCorreccionIndizacion1.txtNumHistoria.Text.Replace("'", "''") + "'";
                     valorInicial = ListView1.Items[indice].SubItems["Numhistoria"].Text;
-                    valorFinal = CtrlIndizacionEpidemiologia1.txtNumHistoria.Text;
+                    valorFinal = CtrlCorreccionIndizacion1.txtNumHistoria.Text;
                     Debug.Print("valor inicial -->" + valorInicial);
                     Debug.Print("valor final --> " + valorFinal);
                     persistirLogModificacionesDRASARIX(Conversions.ToInteger(frmContenedorMDI.oLote._idlote), ListView1.Items[indice].SubItems[0].Text, "numhistoria", valorInicial, valorFinal);
                 }
 
-                if (CtrlIndizacionEpidemiologia1.txtNumicu.Text != ListView1.Items[indice].SubItems["numicu"].Text)
+                if (CtrlCorreccionIndizacion1.txtNumicu.Text != ListView1.Items[indice].SubItems["numicu"].Text)
                 {
                     if (campos != "")
                         campos += ", ";
-                    campos = campos + " numicu='" + CtrlIndizacionEpidemiologia1.txtNumicu.Text.Replace("'", "''") + "'";
+                    campos = campos + " numicu='" + CtrlCorreccionIndizacion1.txtNumicu.Text.Replace("'", "''") + "'";
                     valorInicial = ListView1.Items[indice].SubItems["numicu"].Text;
-                    valorFinal = CtrlIndizacionEpidemiologia1.txtNumicu.Text;
+                    valorFinal = CtrlCorreccionIndizacion1.txtNumicu.Text;
                     Debug.Print("valor inicial -->" + valorInicial);
                     Debug.Print("valor final --> " + valorFinal);
                     persistirLogModificacionesDRASARIX(Conversions.ToInteger(frmContenedorMDI.oLote._idlote), ListView1.Items[indice].SubItems[0].Text, "episodio", valorInicial, valorFinal);
                 }
 
-                if (CtrlIndizacionEpidemiologia1.txtServicio.Text != ListView1.Items[indice].SubItems["codserviciopaed"].Text)
+                if (CtrlCorreccionIndizacion1.txtServicio.Text != ListView1.Items[indice].SubItems["codserviciopaed"].Text)
                 {
                     if (campos != "")
                         campos += ", ";
-                    campos = campos + " codserviciopaed ='" + CtrlIndizacionEpidemiologia1.txtServicio.Text.Replace("'", "''") + "'";
+                    campos = campos + " codserviciopaed ='" + CtrlCorreccionIndizacion1.txtServicio.Text.Replace("'", "''") + "'";
                     valorInicial = ListView1.Items[indice].SubItems["codserviciopaed"].Text;
-                    valorFinal = CtrlIndizacionEpidemiologia1.txtServicio.Text;
+                    valorFinal = CtrlCorreccionIndizacion1.txtServicio.Text;
                     Debug.Print("valor inicial -->" + valorInicial);
                     Debug.Print("valor final --> " + valorFinal);
                     persistirLogModificacionesDRASARIX(Conversions.ToInteger(frmContenedorMDI.oLote._idlote), ListView1.Items[indice].SubItems[0].Text, "servicio", valorInicial, valorFinal);
                 }
 
-                if (CtrlIndizacionEpidemiologia1.mtxtFEchainicio.Text != ListView1.Items[indice].SubItems["fechainicio"].Text)
+                if (CtrlCorreccionIndizacion1.mtxtFEchainicio.Text != ListView1.Items[indice].SubItems["fechainicio"].Text)
                 {
                     if (campos != "")
                         campos += ", ";
-                    campos = campos + " fechainicio='" + CtrlIndizacionEpidemiologia1.mtxtFEchainicio.Text.Replace("'", "''") + "'";
+                    campos = campos + " fechainicio='" + CtrlCorreccionIndizacion1.mtxtFEchainicio.Text.Replace("'", "''") + "'";
                     valorInicial = ListView1.Items[indice].SubItems["fechainicio"].Text;
-                    valorFinal = CtrlIndizacionEpidemiologia1.mtxtFEchainicio.Text;
+                    valorFinal = CtrlCorreccionIndizacion1.mtxtFEchainicio.Text;
                     Debug.Print("valor inicial -->" + valorInicial);
                     Debug.Print("valor final --> " + valorFinal);
                     persistirLogModificacionesDRASARIX(Conversions.ToInteger(frmContenedorMDI.oLote._idlote), ListView1.Items[indice].SubItems[0].Text, "fechainicio", valorInicial, valorFinal);
                 }
 
-                if (CtrlIndizacionEpidemiologia1.mtxtfechaTerminio.Text != ListView1.Items[indice].SubItems["fechaTermino"].Text)
+                if (CtrlCorreccionIndizacion1.mtxtfechaTerminio.Text != ListView1.Items[indice].SubItems["fechaTermino"].Text)
                 {
                     if (campos != "")
                         campos += ", ";
-                    campos = campos + " fechaTermino='" + CtrlIndizacionEpidemiologia1.mtxtfechaTerminio.Text.Replace("'", "''") + "'";
+                    campos = campos + " fechaTermino='" + CtrlCorreccionIndizacion1.mtxtfechaTerminio.Text.Replace("'", "''") + "'";
                     valorInicial = ListView1.Items[indice].SubItems["fechatermino"].Text;
-                    valorFinal = CtrlIndizacionEpidemiologia1.mtxtfechaTerminio.Text;
+                    valorFinal = CtrlCorreccionIndizacion1.mtxtfechaTerminio.Text;
                     Debug.Print("valor inicial -->" + valorInicial);
                     Debug.Print("valor final --> " + valorFinal);
                     persistirLogModificacionesDRASARIX(Conversions.ToInteger(frmContenedorMDI.oLote._idlote), ListView1.Items[indice].SubItems[0].Text, "fechatermino", valorInicial, valorFinal);
                 }
 
-                if (Conversion.Val(CtrlIndizacionEpidemiologia1.txtCodigoDoc.Text) != Conversion.Val(ListView1.Items[indice].SubItems["tipodocumento"].Text))
+                if (Conversion.Val(CtrlCorreccionIndizacion1.txtCodigoDoc.Text) != Conversion.Val(ListView1.Items[indice].SubItems["tipodocumento"].Text))
                 {
                     if (campos != "")
                         campos += ", ";
-                    campos = campos + " tipodocumento ='" + Conversions.ToString(Conversion.Val(CtrlIndizacionEpidemiologia1.txtCodigoDoc.Text)) + "'";
+                    campos = campos + " tipodocumento ='" + Conversions.ToString(Conversion.Val(CtrlCorreccionIndizacion1.txtCodigoDoc.Text)) + "'";
                     valorInicial = ListView1.Items[indice].SubItems["tipodocumento"].Text;
-                    valorFinal = CtrlIndizacionEpidemiologia1.txtCodigoDoc.Text;
+                    valorFinal = CtrlCorreccionIndizacion1.txtCodigoDoc.Text;
                     Debug.Print("valor inicial -->" + valorInicial);
                     Debug.Print("valor final --> " + valorFinal);
                     persistirLogModificacionesDRASARIX(Conversions.ToInteger(frmContenedorMDI.oLote._idlote), ListView1.Items[indice].SubItems[0].Text, "tipodocumento", valorInicial, valorFinal);
@@ -1058,7 +1058,7 @@ namespace Digitalización
                     LibreriaCadenaProduccion.Datos.GeneralSQL.clsAccesoDatosSQL.ejecutaSQLEjecucion(SQLresetearProceso, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, ref filasReseteo, true);
                     this.indice = 0;
                     this.actualizarDatosListView();
-                    this.CtrlIndizacionEpidemiologia1.lblpagina.Text = (indice + 1).ToString();
+                    this.CtrlCorreccionIndizacion1.lblpagina.Text = (indice + 1).ToString();
                     string ruta = this.rutaImagenes + @"\" + ListView1.Items[indice].SubItems["nomArchivoTIF"].Text;
                     AxImgeditLibCtl.AxImgEdit IMGeditPrincipal = this.IMGeditPrincipal;
                     AxImgeditLibCtl.AxImgEdit ImgEditLupa = this.ImgEditLupa;
@@ -1085,25 +1085,25 @@ namespace Digitalización
         {
             bool resultado = true;
             mensaje = "";
-            if (CtrlIndizacionEpidemiologia1.txtCodigoDoc.Text == "")
+            if (CtrlCorreccionIndizacion1.txtCodigoDoc.Text == "")
             {
                 mensaje = "Tipo documento";
                 resultado = false;
             }
 
-            if (CtrlIndizacionEpidemiologia1.txtNumicu.Text == "")
+            if (CtrlCorreccionIndizacion1.txtNumicu.Text == "")
             {
                 mensaje += " Episodio ";
                 resultado = false;
             }
 
-            if (Strings.Trim(Strings.Replace(CtrlIndizacionEpidemiologia1.mtxtFEchainicio.Text, "/", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary)) == "")
+            if (Strings.Trim(Strings.Replace(CtrlCorreccionIndizacion1.mtxtFEchainicio.Text, "/", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary)) == "")
             {
                 mensaje += " Fecha documento";
                 resultado = false;
             }
 
-            if (CtrlIndizacionEpidemiologia1.txtNumHistoria.Text == "")
+            if (CtrlCorreccionIndizacion1.txtNumHistoria.Text == "")
             {
                 mensaje += " Numhistoria ";
                 resultado = false;
@@ -1117,20 +1117,20 @@ namespace Digitalización
         {
             try
             {
-                this.CtrlIndizacionEpidemiologia1.SetDocumentoActual = ListView1.Items[indice];
+                this.CtrlCorreccionIndizacion1.SetDocumentoActual = ListView1.Items[indice];
                 if (Strings.Trim(ListView1.Items[indice].SubItems["indizado"].Text) == "1")
                 {
-                    this.CtrlIndizacionEpidemiologia1.txtNumHistoria.Text = ListView1.Items[indice].SubItems["numhistoria"].Text;
-                    this.CtrlIndizacionEpidemiologia1.mtxtFEchainicio.Text = ListView1.Items[indice].SubItems["fechainicio"].Text;
-                    this.CtrlIndizacionEpidemiologia1.mtxtfechaTerminio.Text = ListView1.Items[indice].SubItems["fechatermino"].Text;
-                    this.CtrlIndizacionEpidemiologia1.txtServicio.Text = ListView1.Items[indice].SubItems["codserviciopaed"].Text;
-                    this.CtrlIndizacionEpidemiologia1.txtNumicu.Text = ListView1.Items[indice].SubItems["numicu"].Text;
+                    this.CtrlCorreccionIndizacion1.txtNumHistoria.Text = ListView1.Items[indice].SubItems["numhistoria"].Text;
+                    this.CtrlCorreccionIndizacion1.mtxtFEchainicio.Text = ListView1.Items[indice].SubItems["fechainicio"].Text;
+                    this.CtrlCorreccionIndizacion1.mtxtfechaTerminio.Text = ListView1.Items[indice].SubItems["fechatermino"].Text;
+                    this.CtrlCorreccionIndizacion1.txtServicio.Text = ListView1.Items[indice].SubItems["codserviciopaed"].Text;
+                    this.CtrlCorreccionIndizacion1.txtNumicu.Text = ListView1.Items[indice].SubItems["numicu"].Text;
 
-                    this.CtrlIndizacionEpidemiologia1.txtCodigoDoc.Text = ListView1.Items[indice].SubItems["tipodocumento"].Text;
+                    this.CtrlCorreccionIndizacion1.txtCodigoDoc.Text = ListView1.Items[indice].SubItems["tipodocumento"].Text;
                 }
                 else
                 {
-                    this.CtrlIndizacionEpidemiologia1.txtNumHistoria.Text = ListView1.Items[indice].SubItems["numhistoria"].Text;
+                    this.CtrlCorreccionIndizacion1.txtNumHistoria.Text = ListView1.Items[indice].SubItems["numhistoria"].Text;
                 }
             }
             catch (Exception ex)
@@ -1291,7 +1291,7 @@ namespace Digitalización
             cmbRetroceso.Enabled = true;
         }
 
-        private void CtrlIndizacionEpidemiologia1_Load(object sender, EventArgs e)
+        private void CtrlCorreccionIndizacion1_Load(object sender, EventArgs e)
         {
         }
     }

@@ -646,7 +646,7 @@ namespace Digitalización
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler handler = CtrlIndizacionEpidemiologia1_Load;
+                System.EventHandler handler = CtrlIndizacionEpidemiologia_Load;
                 if (_CtrlIndizacionEpidemiologia != null)
                 {
                     _CtrlIndizacionEpidemiologia.Load -= handler;

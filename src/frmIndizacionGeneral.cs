@@ -553,7 +553,7 @@ namespace Digitalización
             RichTextBox1.SaveFile(nombre, RichTextBoxStreamType.RichText);
 		}
 		
-		private void CtrlIndizacionEpidemiologia1_Load(object sender, EventArgs e)
+		private void CtrlIndizacionEpidemiologia_Load(object sender, EventArgs e)
 		{
 			CtrlIndizacionEpidemiologia.txtExpediente.Focus();
 		}

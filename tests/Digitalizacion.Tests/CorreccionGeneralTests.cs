@@ -51,7 +51,7 @@ namespace Digitalizacion.Tests
                     Assert.Equal(muestra, f.ListView1.Items.Cast<ListViewItem>().Select(i => int.Parse(i.SubItems["pagina"].Text)).ToArray());
                     Assert.Equal(muestra[0], PaginaActual(f));
                     Assert.Equal(f.IMGeditPrincipal.Image, f.ImgEditLupa.Image);
-                    Assert.Equal("1001", f.CtrlIndizacionEpidemiologia1.txtNumHistoria.Text);
+                    Assert.Equal("1001", f.CtrlCorreccionIndizacion1.txtNumHistoria.Text);
                     Assert.Empty(dialogos.Mensajes);
                     f.Close();
                 }
@@ -78,7 +78,7 @@ namespace Digitalizacion.Tests
             using (var f = Entorno.Abrir<frmcorreccionGeneral>())
             using (var dialogos = new Dialogos())
             {
-                var panel = f.CtrlIndizacionEpidemiologia1;
+                var panel = f.CtrlCorreccionIndizacion1;
                 Assert.Equal(new[] { "1001", "11", "S1", "12/03/2024", "20/03/2024", "3" }, new Control[] { panel.txtNumHistoria, panel.txtNumicu, panel.txtServicio, panel.mtxtFEchainicio, panel.mtxtfechaTerminio, panel.txtCodigoDoc }.Select(c => c.Text).ToArray());
                 panel.txtNumicu.Text = "";
                 f.cmbAvance.PerformClick();
@@ -117,7 +117,7 @@ namespace Digitalizacion.Tests
             using (var f = Entorno.Abrir<frmcorreccionGeneral>())
             using (var dialogos = new Dialogos())
             {
-                Assert.Equal("  /  /", f.CtrlIndizacionEpidemiologia1.mtxtfechaTerminio.Text);
+                Assert.Equal("  /  /", f.CtrlCorreccionIndizacion1.mtxtfechaTerminio.Text);
                 f.cmbAvance.PerformClick();
                 Assert.Equal("Algunos de los campos introducidos no son correctos.", dialogos.Mensajes.Single());
                 Assert.Equal(System.DBNull.Value, lote.Pagina(1)["corregidoDRASARIX"]);
@@ -135,7 +135,7 @@ namespace Digitalizacion.Tests
             {
                 int[] muestra = Muestra(lote);
                 Assert.True(muestra.Length < 6);
-                f.CtrlIndizacionEpidemiologia1.txtCodigoDoc.Text = "4";
+                f.CtrlCorreccionIndizacion1.txtCodigoDoc.Text = "4";
                 f.cmbAvance.PerformClick();
                 Assert.Equal("Se ha superado en numero máximo de correcciones en el lote, se tienen que revisar todo el lote", dialogos.Mensajes.Single());
                 Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Muestra(lote));
